@@ -1641,7 +1641,7 @@ namespace PSTConverter
                         }
 
                     }
-                    else if (message.MessageClass.ToLower().Contains("calendar"))
+                    else if (message.MessageClass.ToLower().Contains("appointment"))
                     {
 
                         string bodyTopString = "";
