@@ -44,7 +44,7 @@ namespace PSTConverter.Tests
         /// <summary>The texts of the message boxes closed so far.</summary>
         public List<string> Messages
         {
-            get { lock (messages) { return messages.ToList(); } }
+            get { return messages.ToList(); }
         }
 
         /// <summary>Once a form of type T is open, does the action on it, once.</summary>
@@ -93,10 +93,7 @@ namespace PSTConverter.Tests
                 if (text != null && form.Visible && form.Tag == null)
                 {
                     form.Tag = "closing";
-                    lock (messages)
-                    {
-                        messages.Add((string)text.GetValue(form));
-                    }
+                    messages.Add((string)text.GetValue(form));
                     form.BeginInvoke(new MethodInvoker(form.Close));
                     continue;
                 }
