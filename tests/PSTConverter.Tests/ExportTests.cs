@@ -64,8 +64,16 @@ namespace PSTConverter.Tests
                 TreeNode root = Ui.Get<TreeView>(form, "treeView1").Nodes[0];
                 Assert.Equal("Inbox (2)", root.Nodes.Find("Inbox", false).Single().Text);
                 Assert.Equal("Projects (1)", root.Nodes.Find("Projects", true).Single().Text);
+                BrowseTests.SelectFolder(form, "Inbox").SelectedIndices.Add(0);
+                Ui.WaitFor(() => Ui.Get<TextBox>(form, "txtSubject").Text == "Meeting agenda");
+                Assert.Equal("Alice Martin<alice@example.org>", Ui.Get<TextBox>(form, "tbfrom").Text);
+                Assert.Equal("Carol White<carol@example.org>;", Ui.Get<TextBox>(form, "txtCC").Text);
+                Assert.Equal("agenda.txt", Ui.Get<ListView>(form, "lstAttachment").Items[0].Text);
+                string summary = Ui.Get<string>(form, "TempLocation") + "testing.html";
+                File.Delete(summary);
                 BrowseTests.SelectFolder(form, "Contacts").SelectedIndices.Add(0);
-                Ui.WaitFor(() => Ui.Get<TextBox>(form, "txtSubject").Text == "Frank Miller");
+                Ui.WaitFor(() => File.Exists(summary));
+                Assert.Contains("Northwind Traders", File.ReadAllText(summary));
             }
         }
 
