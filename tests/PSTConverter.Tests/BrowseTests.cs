@@ -123,9 +123,11 @@ namespace PSTConverter.Tests
             using (Ui ui = new Ui())
             using (PSTConverter form = OpenStore(ui, Ui.Sample))
             {
+                string summary = Ui.Get<string>(form, "TempLocation") + "testing.html";
+                File.Delete(summary);
                 SelectFolder(form, folder).SelectedIndices.Add(0);
                 Ui.WaitFor(() => Ui.Get<TextBox>(form, "txtSubject").Text != "");
-                Assert.Contains(expected, File.ReadAllText(Ui.Get<string>(form, "TempLocation") + "testing.html"));
+                Assert.Contains(expected, File.ReadAllText(summary));
             }
         }
 
