@@ -76,17 +76,8 @@ namespace Aspose.Email.Mapi
         public string SentRepresentingName { get { return Get(); } set { Set(value); } }
         public string SentRepresentingEmailAddress { get { return Get(); } set { Set(value); } }
 
-        public DateTime DeliveryTime
-        {
-            get { return Get() == null ? DateTime.MinValue : DateTime.Parse(Get(), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind); }
-            set { Set(value.ToString("o", CultureInfo.InvariantCulture)); }
-        }
-
-        public DateTime ClientSubmitTime
-        {
-            get { return Get() == null ? DateTime.MinValue : DateTime.Parse(Get(), CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind); }
-            set { Set(value.ToString("o", CultureInfo.InvariantCulture)); }
-        }
+        public DateTime DeliveryTime { get { return GetTime(); } set { SetTime(value); } }
+        public DateTime ClientSubmitTime { get { return GetTime(); } set { SetTime(value); } }
 
         public MapiRecipientCollection Recipients { get; private set; }
         public MapiAttachmentCollection Attachments { get; private set; }
@@ -133,7 +124,6 @@ namespace Aspose.Email.Mapi
             {
                 return this;
             }
-            item.Subject = Subject;
             item.Body = Body;
             item.SenderName = SenderName;
             item.SenderEmailAddress = SenderEmailAddress;
@@ -203,6 +193,17 @@ namespace Aspose.Email.Mapi
         private void Set(string value, [CallerMemberName] string name = null)
         {
             Values[name] = value;
+        }
+
+        private DateTime GetTime([CallerMemberName] string name = null)
+        {
+            string value = Get(name);
+            return value == null ? DateTime.MinValue : DateTime.Parse(value, CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind);
+        }
+
+        private void SetTime(DateTime value, [CallerMemberName] string name = null)
+        {
+            Set(value.ToString("o", CultureInfo.InvariantCulture), name);
         }
 
         /// <summary>Sets a value such as "NameInfo.DisplayName" on the item; unknown names are skipped.</summary>

@@ -28,18 +28,8 @@ namespace PSTConverter.Tests
             timer.Start();
         }
 
-        public static string Sample
-        {
-            get
-            {
-                string folder = AppDomain.CurrentDomain.BaseDirectory;
-                while (!File.Exists(Path.Combine(folder, "samples", "Sample.pst")))
-                {
-                    folder = Path.GetDirectoryName(folder.TrimEnd(Path.DirectorySeparatorChar));
-                }
-                return Path.Combine(folder, "samples", "Sample.pst");
-            }
-        }
+        /// <summary>samples/Sample.pst, found once above the test assembly's folder.</summary>
+        public static readonly string Sample = FindSample();
 
         /// <summary>The texts of the message boxes closed so far.</summary>
         public List<string> Messages
@@ -78,6 +68,16 @@ namespace PSTConverter.Tests
         public static object Call(object target, string method, params object[] arguments)
         {
             return target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).Invoke(target, arguments);
+        }
+
+        private static string FindSample()
+        {
+            string folder = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(folder, "samples", "Sample.pst")))
+            {
+                folder = Path.GetDirectoryName(folder.TrimEnd(Path.DirectorySeparatorChar));
+            }
+            return Path.Combine(folder, "samples", "Sample.pst");
         }
 
         public void Dispose()
