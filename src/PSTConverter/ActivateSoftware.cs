@@ -1,19 +1,15 @@
 using System;
 using System.Windows.Forms;
-using Microsoft.Win32;
+using Licensing;
 
 namespace PSTConverter
 {
     /// <summary>
-    /// Takes an activation key and stores it where CheckLicense reads the licence, so that the
-    /// licence check judges it when the program starts next. Nothing here judges the key.
+    /// Takes an activation key and hands it to the vendor's licence server, then shows the
+    /// server's answer. Nothing here judges the key or writes licence data.
     /// </summary>
     public class ActivateSoftware : Form
     {
-        /// <summary>The registry key and value that CheckLicense reads.</summary>
-        private const string RegistryKeyName = @"SOFTWARE_REGISTRY_KEY_PLACEHOLDER";
-        private const string LicenseValueName = "xxemwpd";
-
         public Product pd;
         public Lisense lc;
 
@@ -50,12 +46,9 @@ namespace PSTConverter
                 txtKey.Focus();
                 return;
             }
-            using (RegistryKey registryKey = Registry.CurrentUser.CreateSubKey(RegistryKeyName))
-            {
-                registryKey.SetValue(LicenseValueName, key, RegistryValueKind.String);
-            }
-            MessageBox.Show("The activation key has been saved. It is checked when the program starts next.", pd == null ? "" : pd.pd_title);
-            Close();
+            string answer = new LicenseServer().Activate(pd == null ? "" : pd.pd_title, key);
+            MessageBox.Show(answer, pd == null ? "" : pd.pd_title);
+            txtKey.Focus();
         }
 
         private void btnCancel_Click(object sender, EventArgs e)

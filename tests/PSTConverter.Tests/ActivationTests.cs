@@ -28,7 +28,7 @@ namespace PSTConverter.Tests
         }
 
         [Fact]
-        public void Help_Activation_key_stores_an_entered_key_and_refuses_an_empty_one()
+        public void Help_Activation_key_sends_the_key_to_the_licence_server_which_refuses_it()
         {
             const string keyName = "SOFTWARE_REGISTRY_KEY_PLACEHOLDER";
             Registry.CurrentUser.DeleteSubKeyTree(keyName, false);
@@ -39,18 +39,26 @@ namespace PSTConverter.Tests
                 ui.On<ActivateSoftware>(d =>
                 {
                     Ui.Get<Button>(d, "btnActivate").PerformClick();
-                    Ui.Get<TextBox>(d, "txtKey").Text = " KEY-1234 ";
+                    Ui.Get<TextBox>(d, "txtKey").Text = " QX7R-22PL-90ZZ ";
                     Ui.Get<Button>(d, "btnActivate").PerformClick();
+                    d.Close();
                 });
                 Ui.Get<ToolStripMenuItem>(form, "activationKeyToolStripMenuItem").PerformClick();
-                Assert.Equal(2, ui.Messages.Count);
-                Assert.Equal("Please enter the activation key.", ui.Messages[0]);
+                Assert.Equal(new[] { "Please enter the activation key.", "The licence server refused the activation key." }, ui.Messages);
+
+                string edition = null;
+                ui.On<RegistrationForm>(d =>
+                {
+                    edition = Ui.Get<ListView>(d, "lstDetails").Items.Cast<ListViewItem>().Last().SubItems[1].Text;
+                    d.Close();
+                });
+                Ui.Get<ToolStripButton>(form, "btnShowPrice").PerformClick();
+                Assert.Equal("Unlicensed", edition);
             }
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(keyName))
             {
-                Assert.Equal("KEY-1234", key.GetValue("xxemwpd"));
+                Assert.Null(key == null ? null : key.GetValue("xxemwpd"));
             }
-            Registry.CurrentUser.DeleteSubKeyTree(keyName, false);
         }
     }
 }
