@@ -133,7 +133,10 @@ namespace PSTConverter
         /// <summary>The decoded content.</summary>
         public byte[] Data { get; private set; }
 
-        /// <summary>The content as the file holds it, in its transfer encoding.</summary>
+        /// <summary>
+        /// For an entity parsed from a file, the content as the file holds it, in its transfer
+        /// encoding; for an entity built here, the decoded data.
+        /// </summary>
         public byte[] DataEncoded
         {
             get { return dataEncoded ?? Data; }
