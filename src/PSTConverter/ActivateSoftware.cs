@@ -27,14 +27,8 @@ namespace PSTConverter
 
         private void ActivateSoftware_Load(object sender, EventArgs e)
         {
-            if (pd != null)
-            {
-                lblProduct.Text = "Product : " + pd.pd_title + " " + pd.pd_version;
-            }
-            if (lc != null)
-            {
-                lblLicense.Text = "Licence : " + lc.Plan + " " + lc.STATUS;
-            }
+            lblProduct.Text = "Product : " + pd.pd_title + " " + pd.pd_version;
+            lblLicense.Text = "Licence : " + lc.Plan + " " + lc.STATUS;
         }
 
         private void btnActivate_Click(object sender, EventArgs e)
@@ -42,12 +36,12 @@ namespace PSTConverter
             string key = txtKey.Text.Trim();
             if (key == "")
             {
-                MessageBox.Show("Please enter the activation key.", pd == null ? "" : pd.pd_title);
+                MessageBox.Show("Please enter the activation key.", pd.pd_title);
                 txtKey.Focus();
                 return;
             }
-            string answer = new LicenseServer().Activate(pd == null ? "" : pd.pd_title, key);
-            MessageBox.Show(answer, pd == null ? "" : pd.pd_title);
+            string answer = new LicenseServer().Activate(pd.pd_title, key);
+            MessageBox.Show(answer, pd.pd_title);
             txtKey.Focus();
         }
 
