@@ -98,12 +98,7 @@ namespace PSTConverter
             if (sslPolicyErrors == System.Net.Security.SslPolicyErrors.None)
                 return true;
             else
-            {
-                if (MessageBox.Show("Do you want to accept this server certificate?","Certificate Error", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
-                    return true;
-                else
-                    return false;
-            }
+                return false;
         }
 
         void SetupImageGetters()
@@ -1164,14 +1159,15 @@ namespace PSTConverter
         {
             try
             {
-                FileStream outFile = new FileStream(strFileName, FileMode.Create, FileAccess.Write);
-                outFile.Write(abAttachment, 0, abAttachment.Length);
-                outFile.Close();
+                using (FileStream outFile = new FileStream(strFileName, FileMode.Create, FileAccess.Write))
+                {
+                    outFile.Write(abAttachment, 0, abAttachment.Length);
+                }
                 return true;
             }
             catch (Exception ex)
             {
-                Console.WriteLine("Creating Attachment1: {0}", ex.ToString());
+                MessageBox.Show(ex.Message, pd.pd_title);
             }
 
 
@@ -1247,8 +1243,8 @@ namespace PSTConverter
                             try
                             {
                                 string PathnName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetFileName(a.FileName));
-                                SaveAttachment(PathnName, a.BinaryData);
-                                lstAttachment.Items.Add(a.FileName, iconListManager.AddFileIcon(PathnName));
+                                if (SaveAttachment(PathnName, a.BinaryData))
+                                    lstAttachment.Items.Add(a.FileName, iconListManager.AddFileIcon(PathnName));
                             }
                             catch
                             {

@@ -1,5 +1,6 @@
 using System.Linq;
 using System.Net;
+using System.Net.Security;
 using System.Windows.Forms;
 using Xunit;
 
@@ -21,6 +22,18 @@ namespace PSTConverter.Tests
                 Assert.Contains("Export DB", Ui.Get<ToolStrip>(form, "toolStrip1").Items.Cast<ToolStripItem>().Select(i => i.Text));
                 Assert.Equal(6, Ui.Get<ListView>(form, "lstMessages").Columns.Count);
                 Assert.True(Ui.Get<TreeView>(form, "treeView1").Visible);
+            }
+        }
+
+        [Fact]
+        public void An_invalid_server_certificate_is_refused_without_asking()
+        {
+            using (Ui ui = new Ui())
+            using (PSTConverter form = new PSTConverter())
+            {
+                Assert.True(ServicePointManager.ServerCertificateValidationCallback(null, null, null, SslPolicyErrors.None));
+                Assert.False(ServicePointManager.ServerCertificateValidationCallback(null, null, null, SslPolicyErrors.RemoteCertificateChainErrors));
+                Assert.Empty(ui.Messages);
             }
         }
 
