@@ -468,7 +468,21 @@ namespace PSTConverter {
                 // button. Every control change inside work therefore goes through Invoke.
                 BackgroundWorker backgroundWorker1 = new BackgroundWorker();
                 backgroundWorker1.DoWork += new DoWorkEventHandler(this.work);
+                backgroundWorker1.RunWorkerCompleted += new RunWorkerCompletedEventHandler(this.work_completed);
                 backgroundWorker1.RunWorkerAsync();
+            }
+        }
+
+        /// <summary>
+        /// An error that ends work early is shown, and the controls are restored as at the end of
+        /// a run, so the dialog can start again or be closed.
+        /// </summary>
+        private void work_completed(Object sender, RunWorkerCompletedEventArgs e) {
+            if (e.Error != null) {
+                progressBar1.Value = 0;
+                cancel.Text = ResourceStrings.StringTable.ncOQPPXCFC(1592);
+                save.Enabled = true;
+                MessageBox.Show(e.Error.Message, pds.pd_title);
             }
         }
 
@@ -501,7 +515,7 @@ string _Subject) {
 
                 #region To
                 rootPart.To = new AddressList();
-                _sTo.Trim();
+                _sTo = _sTo.Trim();
                 if (_sTo != "") {
                     try {
                         // Each address list is split into entries, and each entry into parts. With
@@ -544,7 +558,7 @@ string _Subject) {
                 if (_From != "") {
                     try {
                         rootPart.From = new AddressList();
-                        _From.Trim();
+                        _From = _From.Trim();
                         string[] strArrayTo = System.Text.RegularExpressions.Regex.Split(_From, ResourceStrings.StringTable.ncOQPPXCFC(1054));
                         foreach (string strMultipleEmailsTo in strArrayTo) {
                             if (strMultipleEmailsTo != "") {
@@ -581,7 +595,7 @@ string _Subject) {
                 if (_Cc != "") {
                     try {
                         rootPart.Cc = new AddressList();
-                        _Cc.Trim();
+                        _Cc = _Cc.Trim();
                         string[] strArrayTo = System.Text.RegularExpressions.Regex.Split(_Cc, ResourceStrings.StringTable.ncOQPPXCFC(1054));
                         foreach (string strMultipleEmailsTo in strArrayTo) {
                             if (strMultipleEmailsTo != "") {
@@ -618,7 +632,7 @@ string _Subject) {
                 if (_Bcc != "") {
                     try {
                         rootPart.Bcc = new AddressList();
-                        _Bcc.Trim();
+                        _Bcc = _Bcc.Trim();
                         string[] strArrayTo = System.Text.RegularExpressions.Regex.Split(_Bcc, ResourceStrings.StringTable.ncOQPPXCFC(1054));
                         foreach (string strMultipleEmailsTo in strArrayTo) {
                             if (strMultipleEmailsTo != "") {
@@ -1235,12 +1249,12 @@ string _Subject) {
                                                 } else {
                                                     i = i + 1;
                                                     // Same trial limit as the PST branch. The saved
-                                                    // count is assigned after the check here, so it
-                                                    // stays at 30 when the limit stops the folder.
+                                                    // count grows only when a file is written, so it
+                                                    // stays at 30 at most when the limit stops the
+                                                    // folder.
                                                     if (rs != ResourceStrings.StringTable.ncOQPPXCFC(854) && i > 30) {
                                                         break;
                                                     }
-                                                    m_save_log_A.saved_message_count = i;
 
                                                     try {
                                                         MapiMessage msg = pst.ExtractMessage(outListinfoA);
@@ -1248,28 +1262,31 @@ string _Subject) {
                                                         // The file name is built from the subject with
                                                         // several characters replaced. Messages whose
                                                         // cleaned subjects are the same map to the same file
-                                                        // name.
+                                                        // name, and FreeFileName numbers the later ones.
                                                         String name = msg.Subject.Replace(ResourceStrings.StringTable.ncOQPPXCFC(1150), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1282), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1276), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1264), ResourceStrings.StringTable.ncOQPPXCFC(36));
                                                         if (getcontrol == ResourceStrings.StringTable.ncOQPPXCFC(1434)) {
                                                             try {
                                                                 Aspose.Email.Mapi.MapiContact mpcnt = new Aspose.Email.Mapi.MapiContact();
                                                                 // The cast throws for items that are not contacts.
                                                                 // That is caught, so such items are skipped with no
-                                                                // file written, but they are still counted.
+                                                                // file written and are not counted as saved.
                                                                 mpcnt = (Aspose.Email.Mapi.MapiContact)msg.ToMapiMessageItem();
-                                                                mpcnt.Save(bc + ResourceStrings.StringTable.ncOQPPXCFC(1282) + name + ResourceStrings.StringTable.ncOQPPXCFC(1454), Aspose.Email.Mapi.ContactSaveFormat.VCard);
+                                                                mpcnt.Save(FreeFileName(bc + ResourceStrings.StringTable.ncOQPPXCFC(1282) + name, ResourceStrings.StringTable.ncOQPPXCFC(1454)), Aspose.Email.Mapi.ContactSaveFormat.VCard);
+                                                                m_save_log_A.saved_message_count++;
                                                             } catch {
                                                             }
                                                         } else if (getcontrol == ResourceStrings.StringTable.ncOQPPXCFC(1444)) {
                                                             try {
                                                                 Aspose.Email.Mapi.MapiCalendar mpmpcal = new MapiCalendar();
                                                                 mpmpcal = (Aspose.Email.Mapi.MapiCalendar)msg.ToMapiMessageItem();
-                                                                mpmpcal.Save(bc + ResourceStrings.StringTable.ncOQPPXCFC(1282) + name + ResourceStrings.StringTable.ncOQPPXCFC(1466), AppointmentSaveFormat.Ics);
+                                                                mpmpcal.Save(FreeFileName(bc + ResourceStrings.StringTable.ncOQPPXCFC(1282) + name, ResourceStrings.StringTable.ncOQPPXCFC(1466)), AppointmentSaveFormat.Ics);
+                                                                m_save_log_A.saved_message_count++;
                                                             } catch {
                                                             }
                                                         } else {
                                                             try {
-                                                                msg.Save(bc + ResourceStrings.StringTable.ncOQPPXCFC(1282) + name + ResourceStrings.StringTable.ncOQPPXCFC(1478));
+                                                                msg.Save(FreeFileName(bc + ResourceStrings.StringTable.ncOQPPXCFC(1282) + name, ResourceStrings.StringTable.ncOQPPXCFC(1478)));
+                                                                m_save_log_A.saved_message_count++;
                                                             } catch {
                                                             }
                                                         }
@@ -1366,7 +1383,6 @@ string _Subject) {
                                                     if (rs != ResourceStrings.StringTable.ncOQPPXCFC(854) && i > 30) {
                                                         break;
                                                     }
-                                                    m_save_log_A.saved_message_count = i;
 
                                                     try {
                                                         MapiMessage msg = pst.ExtractMessage(outListinfoMail);
@@ -1376,7 +1392,8 @@ string _Subject) {
                                                         // toward the progress and the trial limit.
                                                         if (!msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(542)) && !msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(410)) && !msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(468)) && !msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(252)) && !msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(350))) {
                                                             String name = msg.Subject.Replace(ResourceStrings.StringTable.ncOQPPXCFC(1150), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1282), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1276), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1264), ResourceStrings.StringTable.ncOQPPXCFC(36));
-                                                            msg.Save(newName + ResourceStrings.StringTable.ncOQPPXCFC(1282) + name + ResourceStrings.StringTable.ncOQPPXCFC(1500), SaveOptions.DefaultEml);
+                                                            msg.Save(FreeFileName(newName + ResourceStrings.StringTable.ncOQPPXCFC(1282) + name, ResourceStrings.StringTable.ncOQPPXCFC(1500)), SaveOptions.DefaultEml);
+                                                            m_save_log_A.saved_message_count++;
                                                         }
 
                                                         if (label1.InvokeRequired) {
@@ -1486,7 +1503,6 @@ string _Subject) {
                                                         if (rs != ResourceStrings.StringTable.ncOQPPXCFC(854) && i > 30) {
                                                             break;
                                                         }
-                                                        m_save_log_A.saved_message_count = i;
                                                         try {
                                                             MapiMessage msg = pst.ExtractMessage(outListinfoMailUnfilter);
 
@@ -1512,6 +1528,7 @@ string _Subject) {
                                                                         File_Unfiltered_formate.Write(ResourceStrings.StringTable.ncOQPPXCFC(1556));
                                                                         File_Unfiltered_formate.Write(s);
                                                                         File_Unfiltered_formate.Write(ResourceStrings.StringTable.ncOQPPXCFC(1556));
+                                                                        m_save_log_A.saved_message_count++;
 
                                                                         File.Delete(fname);
                                                                     }
@@ -1612,7 +1629,6 @@ string _Subject) {
                                                     if (rs != ResourceStrings.StringTable.ncOQPPXCFC(854) && i > 30) {
                                                         break;
                                                     }
-                                                    m_save_log_A.saved_message_count = i;
 
                                                     try {
                                                         MapiMessage msg = pst.ExtractMessage(outListinfoA);
@@ -1621,7 +1637,8 @@ string _Subject) {
                                                             String name = msg.Subject.Replace(ResourceStrings.StringTable.ncOQPPXCFC(1150), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1282), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1276), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1264), ResourceStrings.StringTable.ncOQPPXCFC(36));
                                                             // EMLX output goes through the Aspose save options
                                                             // for that format.
-                                                            msg.Save(newName + ResourceStrings.StringTable.ncOQPPXCFC(1282) + name + ResourceStrings.StringTable.ncOQPPXCFC(1564), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlxFormat));
+                                                            msg.Save(FreeFileName(newName + ResourceStrings.StringTable.ncOQPPXCFC(1282) + name, ResourceStrings.StringTable.ncOQPPXCFC(1564)), SaveOptions.CreateSaveOptions(MailMessageSaveType.EmlxFormat));
+                                                            m_save_log_A.saved_message_count++;
                                                         }
 
                                                         if (label1.InvokeRequired) {
@@ -1716,7 +1733,6 @@ string _Subject) {
                                                     if (rs != ResourceStrings.StringTable.ncOQPPXCFC(854) && i > 30) {
                                                         break;
                                                     }
-                                                    m_save_log_A.saved_message_count = i;
 
                                                     try {
                                                         MapiMessage msg = pst.ExtractMessage(outListinfov);
@@ -1726,7 +1742,8 @@ string _Subject) {
                                                             String name = msg.Subject.Replace(ResourceStrings.StringTable.ncOQPPXCFC(1150), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1282), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1276), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1264), ResourceStrings.StringTable.ncOQPPXCFC(36));
                                                             // HTML output uses the default HTML save options.
                                                             // The same class filter as EML applies.
-                                                            msg.Save(newName + ResourceStrings.StringTable.ncOQPPXCFC(1282) + name + ResourceStrings.StringTable.ncOQPPXCFC(1578), SaveOptions.DefaultHtml);
+                                                            msg.Save(FreeFileName(newName + ResourceStrings.StringTable.ncOQPPXCFC(1282) + name, ResourceStrings.StringTable.ncOQPPXCFC(1578)), SaveOptions.DefaultHtml);
+                                                            m_save_log_A.saved_message_count++;
                                                         }
 
                                                         if (label1.InvokeRequired) {
@@ -1792,7 +1809,7 @@ string _Subject) {
                 } else {
                     Close();
                 }
-            } else {
+            } else if (File.Exists(SourceOSTPath)) {
                 MessageBox.Show(ResourceStrings.StringTable.ncOQPPXCFC(1604), pds.pd_title);
             }
         }
@@ -1819,6 +1836,18 @@ string _Subject) {
         private String CleanFolderPath(String getFullPath) {
             String f_path = getFullPath.Replace(ResourceStrings.StringTable.ncOQPPXCFC(1150), "");
             return f_path.Replace(ResourceStrings.StringTable.ncOQPPXCFC(36), string.Empty);
+        }
+
+        /// <summary>
+        /// Returns the stem followed by the extension. While a file of that name exists, a number
+        /// goes before the extension, so items whose names are the same keep their own files.
+        /// </summary>
+        private static String FreeFileName(String stem, String extension) {
+            String fileName = stem + extension;
+            for (Int32 number = 2; File.Exists(fileName); number++) {
+                fileName = stem + " (" + number + ")" + extension;
+            }
+            return fileName;
         }
 
         #region ::  Combobox selected index changed event  ::

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -161,7 +162,7 @@ namespace PSTConverter.Tests
         }
 
         /// <summary>A store of the given number of folders, each with the given number of mails.</summary>
-        private static string BulkStore(int folders, int mails)
+        private static string BulkStore(int folders, int mails, Func<int, string> subject = null)
         {
             string path = Target("bulk") + ".pst";
             using (PersonalStorage store = PersonalStorage.Create(path, FileFormatVersion.Unicode))
@@ -171,7 +172,7 @@ namespace PSTConverter.Tests
                     FolderInfo folder = store.RootFolder.AddSubFolder("Bulk" + (char)('a' + f), "IPF.Note");
                     for (int m = 0; m < mails; m++)
                     {
-                        MapiMessage message = new MapiMessage { Subject = "Mail " + m, SenderName = "Sender", SenderEmailAddress = "sender@example.org" };
+                        MapiMessage message = new MapiMessage { Subject = subject == null ? "Mail " + m : subject(m), SenderName = "Sender", SenderEmailAddress = "sender@example.org" };
                         message.SetBodyContent("Body " + m, BodyContentType.PlainText);
                         folder.AddMessage(message);
                     }
@@ -191,6 +192,46 @@ namespace PSTConverter.Tests
                 Assert.Contains("866", ui.Messages);
             }
             Assert.Equal(30, Directory.GetFiles(target + "1282" + Path.DirectorySeparatorChar, "Bulka1282*").Length);
+        }
+
+        [Theory]
+        [InlineData("1788")]
+        [InlineData("1814")]
+        public void Mails_with_the_same_subject_keep_their_own_files_and_one_not_written_is_not_counted(string mode)
+        {
+            string target = Target("same" + mode);
+            string tooLong = string.Join(" ", Enumerable.Repeat("Minutes of the weekly meeting", 10));
+            int saved = -1;
+            using (Ui ui = new Ui())
+            using (PSTConverter form = BrowseTests.OpenStore(ui, BulkStore(1, 3, m => m < 2 ? "Re: Budget" : tooLong)))
+            {
+                ui.On<SaveostpstOptions>(d => saved = Ui.Get<savingLogProgress>(d, "m_save_log_A").saved_message_count, d => ui.Messages.Contains("1604"));
+                Export(ui, form, mode, target);
+            }
+            Assert.Equal(2, Directory.GetFiles(target + "1282" + Path.DirectorySeparatorChar, "Bulka1282Re: Budget*").Length);
+            Assert.Equal(2, saved);
+        }
+
+        [Fact]
+        public void A_source_that_cannot_be_opened_is_reported_and_the_dialog_can_start_again()
+        {
+            string source = Path.GetTempFileName();
+            File.WriteAllBytes(source, new byte[] { 0x21, 0x42, 0x44, 0x4E, 0, 1, 2 });
+            string state = null;
+            using (Ui ui = new Ui())
+            using (PSTConverter form = BrowseTests.OpenStore(ui, source))
+            {
+                DateTime end = DateTime.Now.AddSeconds(20);
+                ui.On<SaveostpstOptions>(d =>
+                {
+                    state = Ui.Get<Button>(d, "save").Enabled + " " + Ui.Get<Button>(d, "cancel").Text;
+                    d.Close();
+                }, d => ui.Messages.Count > 2 || DateTime.Now > end);
+                Export(ui, form, "1814", Target("unopened"));
+                Assert.Equal("True 1592", state);
+                Assert.Equal(3, ui.Messages.Count);
+                Assert.NotEqual("1604", ui.Messages[2]);
+            }
         }
 
         [Fact]
