@@ -82,8 +82,8 @@ namespace PSTConverter
 
         /// <summary>
         /// Runs the login probe on a worker thread and pumps the message loop until it ends, so the
-        /// form stays responsive. Re-entrant clicks are possible during the wait because DoEvents
-        /// handles input. temp is cleared here and shown in the failure text.
+        /// form stays responsive. The start button is disabled during the wait, so a click cannot
+        /// start a second login. temp is cleared here and shown in the failure text.
         /// </summary>
         private void ValidationCheck(string email, string password, string version, string serverName)
         {
@@ -94,6 +94,7 @@ namespace PSTConverter
             this.IsValidate = false;
             temp = "";
 
+            button5.Enabled = false;
             Thread _Thread = new Thread(new ThreadStart(ValidateCredential));
             _Thread.Start();
 
@@ -104,6 +105,7 @@ namespace PSTConverter
                 Application.DoEvents();
                 System.Threading.Thread.Sleep(100);
             }
+            button5.Enabled = true;
         }
 
 
@@ -395,8 +397,8 @@ namespace PSTConverter
 
                     
                     // After all folders are done, the close button is re-enabled and the status is
-                    // reset. This block is inside the outer try, so an exception before it leaves
-                    // the close button disabled.
+                    // reset. An exception before this block is shown by the outer catch, which
+                    // re-enables the close button too.
                     if (button2.InvokeRequired)
                     {
                         button2.Invoke((MethodInvoker) (() =>
@@ -415,8 +417,10 @@ namespace PSTConverter
                         lblStatus.Text = StringTable.makeHash(13674);
                     }
                 }
-                catch
+                catch (Exception ev)
                 {
+                    MessageBox.Show(ev.Message);
+                    button2.Invoke((MethodInvoker) (() => button2.Enabled = true));
                 }
             }
         }
@@ -505,6 +509,9 @@ namespace PSTConverter
                         catch (Exception ex)
                         {
                             MessageBox.Show(ex.Message);
+                            // Later segments would land under the wrong parent, so the folder
+                            // has no target.
+                            return null;
                         }
                     }
                 }
@@ -513,8 +520,8 @@ namespace PSTConverter
             catch (Exception ev)
             {
                 MessageBox.Show(ev.Message);
-                // null is returned only if binding the root or splitting fails. Callers must treat
-                // null as having no target.
+                // null is returned here if binding the root or splitting fails, and above if a
+                // segment cannot be found or created. Callers must treat null as having no target.
                 return null;
             }
         }
@@ -630,13 +637,17 @@ namespace PSTConverter
                 try
                 {
                     
-                    // The temp file is deleted only after a successful save. If the save throws,
-                    // the exception is swallowed and the file stays in tempPath.
+                    // The temp file is deleted whether or not the save succeeds. A failed save is
+                    // shown.
                     message.Save(folderId);
-                    File.Delete(path);
                 }
-                catch (Exception)
+                catch (Exception ev)
                 {
+                    MessageBox.Show(ev.Message);
+                }
+                finally
+                {
+                    File.Delete(path);
                 }
                 message = null;
                 
@@ -779,11 +790,9 @@ namespace PSTConverter
                     {
                         PhyObj1.CountryOrRegion = HomeCountry;
                     }
-                    // A country code is appended directly after the country name with no
-                    // separator. For example, a country plus code gives the two strings joined
-                    // together.
+                    // The country code is used only when there is no country name.
                     string HomeCountryCode = extraFields.PhysicalAddresses.HomeAddress.CountryCode;
-                    if (!string.IsNullOrEmpty(HomeCountryCode))
+                    if (!string.IsNullOrEmpty(HomeCountryCode) && string.IsNullOrEmpty(HomeCountry))
                     {
                         PhyObj1.CountryOrRegion += HomeCountryCode;
                     }
@@ -1089,13 +1098,12 @@ namespace PSTConverter
 
                 try
                 {
-                    // A failed contact save is swallowed, so the item is lost without notice.
                     imp_mail.Save(folderId);
 
                 }
-                catch(Exception)
+                catch (Exception ev)
                 {
-
+                    MessageBox.Show(ev.Message);
                 }
                 
             }
@@ -1149,9 +1157,9 @@ namespace PSTConverter
                 {
                     imp_mail.Save(folderId);
                 }
-                catch (Exception)
+                catch (Exception ev)
                 {
-
+                    MessageBox.Show(ev.Message);
                 }
 
             }
@@ -1183,9 +1191,9 @@ namespace PSTConverter
                 {
                     imp_mail.Save(folderId);
                 }
-                catch (Exception)
+                catch (Exception ev)
                 {
-
+                    MessageBox.Show(ev.Message);
                 }
 
             }
@@ -1241,9 +1249,9 @@ namespace PSTConverter
                 {
                     imp_mail.Save(folderId);
                 }
-                catch (Exception)
+                catch (Exception ev)
                 {
-
+                    MessageBox.Show(ev.Message);
                 }
 
             }
@@ -1285,7 +1293,7 @@ namespace PSTConverter
 
 
                     // StartDate and DueDate are copied as-is. The server may reject a due date
-                    // earlier than the start date, and that save error is swallowed.
+                    // earlier than the start date, and that save error is shown.
                     imp_mail.StartDate = extraFields.StartDate;
                     imp_mail.Subject = extraFields.Subject;
                     imp_mail.DueDate = extraFields.DueDate;
@@ -1297,9 +1305,9 @@ namespace PSTConverter
                 {
                     imp_mail.Save(folderId);
                 }
-                catch (Exception)
+                catch (Exception ev)
                 {
-
+                    MessageBox.Show(ev.Message);
                 }
 
             }

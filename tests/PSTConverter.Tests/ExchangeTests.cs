@@ -51,6 +51,8 @@ namespace PSTConverter.Tests
                 {
                     Ui.Get<RadioButton>(d, "rbOnPremises").Checked = true;
                     Ui.Get<RadioButton>(d, "rbOffice365").Checked = true;
+                    // A second click while the first login is still running starts no second one.
+                    d.BeginInvoke(new MethodInvoker(Ui.Get<Button>(d, "button5").PerformClick));
                     Click(d, "user@example.org", "secret");
                     state = Ui.Get<Label>(d, "_VALIDATIONLBL").Text + (Ui.Get<GroupBox>(d, "grpStatus").Enabled ? " started" : " stopped");
                     d.Close();
@@ -59,6 +61,7 @@ namespace PSTConverter.Tests
                 Assert.Equal("14158 stopped", state);
                 Assert.Contains("URI", ui.Messages[1]);
                 Assert.Equal("1418814250", ui.Messages[2]);
+                Assert.Equal(3, ui.Messages.Count);
             }
         }
     }
