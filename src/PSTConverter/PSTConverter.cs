@@ -1820,9 +1820,9 @@ namespace PSTConverter
             RegistrationForms.RegistrationForm ac = new RegistrationForms.RegistrationForm();
 
             ac.StartPosition = FormStartPosition.CenterParent;
-            ac.PcXC50Y5IM(pd);
-            ac.nOQCM7Mhpk(CurrentLicense);
-            ac.NKfCX2VOWm(mailConverterSoftwareAs);
+            ac.SetProduct(pd);
+            ac.SetLicense(CurrentLicense);
+            ac.SetEdition(mailConverterSoftwareAs);
             ac.FormClosed += new FormClosedEventHandler(delegate (Object obj, FormClosedEventArgs arg)
             {               
                

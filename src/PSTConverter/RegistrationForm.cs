@@ -24,21 +24,21 @@ namespace RegistrationForms
         }
 
         /// <summary>Takes the product.</summary>
-        public void PcXC50Y5IM(Product pd)
+        public void SetProduct(Product pd)
         {
             product = pd;
             ShowDetails();
         }
 
         /// <summary>Takes the licence.</summary>
-        public void nOQCM7Mhpk(Lisense lc)
+        public void SetLicense(Lisense lc)
         {
             license = lc;
             ShowDetails();
         }
 
         /// <summary>Takes the edition: "2" licensed, anything else unlicensed.</summary>
-        public void NKfCX2VOWm(string edition)
+        public void SetEdition(string edition)
         {
             softwareAs = edition;
             ShowDetails();
