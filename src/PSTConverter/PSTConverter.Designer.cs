@@ -365,7 +365,7 @@ namespace PSTConverter
             // 
             // imageListFolders
             // 
-            this.imageListFolders.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("NFaE6iGaI0.ImageStream")));
+            this.imageListFolders.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageListFolders.ImageStream")));
             this.imageListFolders.TransparentColor = System.Drawing.Color.Transparent;
             this.imageListFolders.Images.SetKeyName(0, "folder");
             this.imageListFolders.Images.SetKeyName(1, "folder_drafts");
@@ -516,7 +516,7 @@ namespace PSTConverter
             // 
             // imageListMessages
             // 
-            this.imageListMessages.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("kvTELPpYNn.ImageStream")));
+            this.imageListMessages.ImageStream = ((System.Windows.Forms.ImageListStreamer)(resources.GetObject("imageListMessages.ImageStream")));
             this.imageListMessages.TransparentColor = System.Drawing.Color.Transparent;
             this.imageListMessages.Images.SetKeyName(0, "Mail.png");
             this.imageListMessages.Images.SetKeyName(1, "de");
