@@ -36,20 +36,20 @@ namespace PSTConverter
             this.exportToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.helpToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.pSTOSTCONVERTERToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.pSTOSTCONVERTERToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
-            this.PSTOSTCONVERTERToolStripMenuItem1 = new System.Windows.Forms.ToolStripMenuItem();
+            this.userGuideToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.buyLinkToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.aboutPageToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.activationKeyToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStrip1 = new System.Windows.Forms.ToolStrip();
             this.btnSelectBox = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
             this.BrowFolderBtn = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator2 = new System.Windows.Forms.ToolStripSeparator();
-            this.EXCHANGEUSERToolStripMenuItem = new System.Windows.Forms.ToolStripButton();
+            this.btnExchangeUsers = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator3 = new System.Windows.Forms.ToolStripSeparator();
-            this.btnShowKey = new System.Windows.Forms.ToolStripButton();
+            this.btnSupportList = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator7 = new System.Windows.Forms.ToolStripSeparator();
-            this.btnShowPrice = new System.Windows.Forms.ToolStripButton();
+            this.btnActivationKey = new System.Windows.Forms.ToolStripButton();
             this.toolStripSeparator9 = new System.Windows.Forms.ToolStripSeparator();
             this.btnAbout = new System.Windows.Forms.ToolStripButton();
             this.statusStrip1 = new System.Windows.Forms.StatusStrip();
@@ -129,7 +129,7 @@ namespace PSTConverter
             this.openToolStripMenuItem.Name = "openToolStripMenuItem";
             this.openToolStripMenuItem.Size = new System.Drawing.Size(154, 22);
             this.openToolStripMenuItem.Text = "Open Database";
-            this.openToolStripMenuItem.Click += new System.EventHandler(this.btnSelectBox_Click);
+            this.openToolStripMenuItem.Click += new System.EventHandler(this.openToolStripMenuItem_Click);
             // 
             // exportToolStripMenuItem
             // 
@@ -145,43 +145,43 @@ namespace PSTConverter
             this.exitToolStripMenuItem.Name = "exitToolStripMenuItem";
             this.exitToolStripMenuItem.Size = new System.Drawing.Size(154, 22);
             this.exitToolStripMenuItem.Text = "Exit";
-            this.exitToolStripMenuItem.Click += new System.EventHandler(this.FullScreenToolStripMenuItem_Click);
+            this.exitToolStripMenuItem.Click += new System.EventHandler(this.exitToolStripMenuItem_Click);
             // 
             // helpToolStripMenuItem
             // 
             this.helpToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.pSTOSTCONVERTERToolStripMenuItem,
-            this.pSTOSTCONVERTERToolStripMenuItem1,
-            this.PSTOSTCONVERTERToolStripMenuItem1,
+            this.userGuideToolStripMenuItem,
+            this.buyLinkToolStripMenuItem,
+            this.aboutPageToolStripMenuItem,
             this.activationKeyToolStripMenuItem});
             this.helpToolStripMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("helpToolStripMenuItem.Image")));
             this.helpToolStripMenuItem.Name = "helpToolStripMenuItem";
             this.helpToolStripMenuItem.Size = new System.Drawing.Size(60, 20);
             this.helpToolStripMenuItem.Text = "Help";
             // 
-            // pSTOSTCONVERTERToolStripMenuItem
+            // userGuideToolStripMenuItem
             // 
-            this.pSTOSTCONVERTERToolStripMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("pSTOSTCONVERTERToolStripMenuItem.Image")));
-            this.pSTOSTCONVERTERToolStripMenuItem.Name = "pSTOSTCONVERTERToolStripMenuItem";
-            this.pSTOSTCONVERTERToolStripMenuItem.Size = new System.Drawing.Size(166, 22);
-            this.pSTOSTCONVERTERToolStripMenuItem.Text = "User Guide";
-            this.pSTOSTCONVERTERToolStripMenuItem.Click += new System.EventHandler(this.pSTOSTCONVERTERToolStripMenuItem_Click);
+            this.userGuideToolStripMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("userGuideToolStripMenuItem.Image")));
+            this.userGuideToolStripMenuItem.Name = "userGuideToolStripMenuItem";
+            this.userGuideToolStripMenuItem.Size = new System.Drawing.Size(166, 22);
+            this.userGuideToolStripMenuItem.Text = "User Guide";
+            this.userGuideToolStripMenuItem.Click += new System.EventHandler(this.userGuideToolStripMenuItem_Click);
             // 
-            // pSTOSTCONVERTERToolStripMenuItem1
+            // buyLinkToolStripMenuItem
             // 
-            this.pSTOSTCONVERTERToolStripMenuItem1.Image = global::PSTConverter.Properties.Resources.shop;
-            this.pSTOSTCONVERTERToolStripMenuItem1.Name = "pSTOSTCONVERTERToolStripMenuItem1";
-            this.pSTOSTCONVERTERToolStripMenuItem1.Size = new System.Drawing.Size(166, 22);
-            this.pSTOSTCONVERTERToolStripMenuItem1.Text = "Buy Link";
-            this.pSTOSTCONVERTERToolStripMenuItem1.Click += new System.EventHandler(this.pSTOSTCONVERTERToolStripMenuItem1_Click);
+            this.buyLinkToolStripMenuItem.Image = global::PSTConverter.Properties.Resources.shop;
+            this.buyLinkToolStripMenuItem.Name = "buyLinkToolStripMenuItem";
+            this.buyLinkToolStripMenuItem.Size = new System.Drawing.Size(166, 22);
+            this.buyLinkToolStripMenuItem.Text = "Buy Link";
+            this.buyLinkToolStripMenuItem.Click += new System.EventHandler(this.buyLinkToolStripMenuItem_Click);
             // 
-            // PSTOSTCONVERTERToolStripMenuItem1
+            // aboutPageToolStripMenuItem
             // 
-            this.PSTOSTCONVERTERToolStripMenuItem1.Image = ((System.Drawing.Image)(resources.GetObject("PSTOSTCONVERTERToolStripMenuItem1.Image")));
-            this.PSTOSTCONVERTERToolStripMenuItem1.Name = "PSTOSTCONVERTERToolStripMenuItem1";
-            this.PSTOSTCONVERTERToolStripMenuItem1.Size = new System.Drawing.Size(166, 22);
-            this.PSTOSTCONVERTERToolStripMenuItem1.Text = "About Page";
-            this.PSTOSTCONVERTERToolStripMenuItem1.Click += new System.EventHandler(this.PSTOSTCONVERTERToolStripMenuItem1_Click);
+            this.aboutPageToolStripMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("aboutPageToolStripMenuItem.Image")));
+            this.aboutPageToolStripMenuItem.Name = "aboutPageToolStripMenuItem";
+            this.aboutPageToolStripMenuItem.Size = new System.Drawing.Size(166, 22);
+            this.aboutPageToolStripMenuItem.Text = "About Page";
+            this.aboutPageToolStripMenuItem.Click += new System.EventHandler(this.aboutPageToolStripMenuItem_Click);
             // 
             // activationKeyToolStripMenuItem
             // 
@@ -200,13 +200,13 @@ namespace PSTConverter
             this.toolStripSeparator1,
             this.BrowFolderBtn,
             this.toolStripSeparator2,
-            this.EXCHANGEUSERToolStripMenuItem,
+            this.btnExchangeUsers,
             this.toolStripSeparator3,
-            this.btnShowKey,
+            this.btnSupportList,
             this.toolStripSeparator8,
             this.toolStripButton2,
             this.toolStripSeparator7,
-            this.btnShowPrice,
+            this.btnActivationKey,
             this.toolStripSeparator9,
             this.btnAbout});
             this.toolStrip1.LayoutStyle = System.Windows.Forms.ToolStripLayoutStyle.HorizontalStackWithOverflow;
@@ -226,7 +226,7 @@ namespace PSTConverter
             this.btnSelectBox.Size = new System.Drawing.Size(61, 59);
             this.btnSelectBox.Text = "Open DB";
             this.btnSelectBox.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.btnSelectBox.Click += new System.EventHandler(this.btnSelectBox_Click1);
+            this.btnSelectBox.Click += new System.EventHandler(this.btnSelectBox_Click);
             // 
             // toolStripSeparator1
             // 
@@ -249,48 +249,48 @@ namespace PSTConverter
             this.toolStripSeparator2.Name = "toolStripSeparator2";
             this.toolStripSeparator2.Size = new System.Drawing.Size(6, 62);
             // 
-            // EXCHANGEUSERToolStripMenuItem
+            // btnExchangeUsers
             // 
-            this.EXCHANGEUSERToolStripMenuItem.Image = ((System.Drawing.Image)(resources.GetObject("EXCHANGEUSERToolStripMenuItem.Image")));
-            this.EXCHANGEUSERToolStripMenuItem.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.EXCHANGEUSERToolStripMenuItem.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.EXCHANGEUSERToolStripMenuItem.Name = "EXCHANGEUSERToolStripMenuItem";
-            this.EXCHANGEUSERToolStripMenuItem.Size = new System.Drawing.Size(79, 59);
-            this.EXCHANGEUSERToolStripMenuItem.Text = "EXCHANGE USERS";
-            this.EXCHANGEUSERToolStripMenuItem.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.EXCHANGEUSERToolStripMenuItem.Click += new System.EventHandler(this.EXCHANGEUSERToolStripMenuItem_Click);
+            this.btnExchangeUsers.Image = ((System.Drawing.Image)(resources.GetObject("btnExchangeUsers.Image")));
+            this.btnExchangeUsers.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.btnExchangeUsers.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.btnExchangeUsers.Name = "btnExchangeUsers";
+            this.btnExchangeUsers.Size = new System.Drawing.Size(79, 59);
+            this.btnExchangeUsers.Text = "EXCHANGE USERS";
+            this.btnExchangeUsers.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.btnExchangeUsers.Click += new System.EventHandler(this.btnExchangeUsers_Click);
             // 
             // toolStripSeparator3
             // 
             this.toolStripSeparator3.Name = "toolStripSeparator3";
             this.toolStripSeparator3.Size = new System.Drawing.Size(6, 62);
             // 
-            // btnShowKey
+            // btnSupportList
             // 
-            this.btnShowKey.Image = ((System.Drawing.Image)(resources.GetObject("btnShowKey.Image")));
-            this.btnShowKey.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.btnShowKey.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.btnShowKey.Name = "btnShowKey";
-            this.btnShowKey.Size = new System.Drawing.Size(77, 59);
-            this.btnShowKey.Text = "Support List";
-            this.btnShowKey.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.btnShowKey.Click += new System.EventHandler(this.showActivationKeyToolStripMenuItem_Click);
+            this.btnSupportList.Image = ((System.Drawing.Image)(resources.GetObject("btnSupportList.Image")));
+            this.btnSupportList.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.btnSupportList.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.btnSupportList.Name = "btnSupportList";
+            this.btnSupportList.Size = new System.Drawing.Size(77, 59);
+            this.btnSupportList.Text = "Support List";
+            this.btnSupportList.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.btnSupportList.Click += new System.EventHandler(this.btnSupportList_Click);
             // 
             // toolStripSeparator7
             // 
             this.toolStripSeparator7.Name = "toolStripSeparator7";
             this.toolStripSeparator7.Size = new System.Drawing.Size(6, 62);
             // 
-            // btnShowPrice
+            // btnActivationKey
             // 
-            this.btnShowPrice.Image = ((System.Drawing.Image)(resources.GetObject("btnShowPrice.Image")));
-            this.btnShowPrice.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
-            this.btnShowPrice.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.btnShowPrice.Name = "btnShowPrice";
-            this.btnShowPrice.Size = new System.Drawing.Size(81, 59);
-            this.btnShowPrice.Text = "Activation key";
-            this.btnShowPrice.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.btnShowPrice.Click += new System.EventHandler(this.transformerPersonStorageToolStripMenuItem_Click);
+            this.btnActivationKey.Image = ((System.Drawing.Image)(resources.GetObject("btnActivationKey.Image")));
+            this.btnActivationKey.ImageScaling = System.Windows.Forms.ToolStripItemImageScaling.None;
+            this.btnActivationKey.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.btnActivationKey.Name = "btnActivationKey";
+            this.btnActivationKey.Size = new System.Drawing.Size(81, 59);
+            this.btnActivationKey.Text = "Activation key";
+            this.btnActivationKey.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+            this.btnActivationKey.Click += new System.EventHandler(this.btnActivationKey_Click);
             // 
             // toolStripSeparator9
             // 
@@ -306,7 +306,7 @@ namespace PSTConverter
             this.btnAbout.Size = new System.Drawing.Size(54, 59);
             this.btnAbout.Text = "About";
             this.btnAbout.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.btnAbout.Click += new System.EventHandler(this.exitToolStripMenuItem_Click);
+            this.btnAbout.Click += new System.EventHandler(this.btnAbout_Click);
             // 
             // statusStrip1
             // 
@@ -712,7 +712,7 @@ namespace PSTConverter
             this.toolStripButton2.Size = new System.Drawing.Size(53, 59);
             this.toolStripButton2.Text = "Exit";
             this.toolStripButton2.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-            this.toolStripButton2.Click += new System.EventHandler(this.GRAPHUSERToolStripMenuItem_Click);
+            this.toolStripButton2.Click += new System.EventHandler(this.toolStripButton2_Click);
             // 
             // PSTConverter
             // 
@@ -786,17 +786,17 @@ namespace PSTConverter
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator1;
         private System.Windows.Forms.ToolStripButton BrowFolderBtn;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator2;
-        private System.Windows.Forms.ToolStripButton btnShowKey;
+        private System.Windows.Forms.ToolStripButton btnSupportList;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator7;
-        private System.Windows.Forms.ToolStripButton btnShowPrice;
+        private System.Windows.Forms.ToolStripButton btnActivationKey;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator9;
         private System.Windows.Forms.ToolStripButton btnAbout;
         private System.Windows.Forms.ToolStripMenuItem exportToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem helpToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem pSTOSTCONVERTERToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem pSTOSTCONVERTERToolStripMenuItem1;
-        private System.Windows.Forms.ToolStripMenuItem PSTOSTCONVERTERToolStripMenuItem1;
+        private System.Windows.Forms.ToolStripMenuItem userGuideToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem buyLinkToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem aboutPageToolStripMenuItem;
         private System.Windows.Forms.ToolStripStatusLabel lblStatus;
         private System.Windows.Forms.ImageList imageListFolders;
         private System.Windows.Forms.ImageList imageListMessages;
@@ -805,7 +805,7 @@ namespace PSTConverter
         private System.Windows.Forms.TabPage tabPage1;
         private System.Windows.Forms.TabPage tabPagemessage;
         private System.Windows.Forms.ToolStripMenuItem activationKeyToolStripMenuItem;
-        private System.Windows.Forms.ToolStripButton EXCHANGEUSERToolStripMenuItem;
+        private System.Windows.Forms.ToolStripButton btnExchangeUsers;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator3;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator8;
         private System.Windows.Forms.ToolStripButton toolStripButton2;

@@ -592,7 +592,7 @@ namespace PSTConverter
 
         }
 
-        private void btnSelectBox_Click(object sender, EventArgs e)
+        private void openToolStripMenuItem_Click(object sender, EventArgs e)
         {
             BrowseLoadDialog openDialog = new BrowseLoadDialog();
             openDialog.Owner = this;
@@ -1805,17 +1805,17 @@ namespace PSTConverter
             
         }
 
-        private void FullScreenToolStripMenuItem_Click(object sender, EventArgs e)
-        {
-            Application.Exit();
-        }
-
         private void exitToolStripMenuItem_Click(object sender, EventArgs e)
         {
             Application.Exit();
         }
 
-        private void transformerPersonStorageToolStripMenuItem_Click(object sender, EventArgs e)
+        private void btnAbout_Click(object sender, EventArgs e)
+        {
+            Application.Exit();
+        }
+
+        private void btnActivationKey_Click(object sender, EventArgs e)
         {
             RegistrationForms.RegistrationForm ac = new RegistrationForms.RegistrationForm();
 
@@ -1864,27 +1864,27 @@ namespace PSTConverter
             }                
         }
 
-        private void btnSelectBox_Click1(object sender, EventArgs e)
+        private void btnSelectBox_Click(object sender, EventArgs e)
         {
-            btnSelectBox_Click(null, null); 
+            openToolStripMenuItem_Click(null, null); 
         }
 
-        private void showActivationKeyToolStripMenuItem_Click(object sender, EventArgs e)
+        private void btnSupportList_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start(pd.pd_support_url);
         }
 
-        private void pSTOSTCONVERTERToolStripMenuItem_Click(object sender, EventArgs e)
+        private void userGuideToolStripMenuItem_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start(pd.pd_helpurl);
         }
 
-        private void pSTOSTCONVERTERToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void buyLinkToolStripMenuItem_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start(pd.pd_buyurl);
         }
 
-        private void PSTOSTCONVERTERToolStripMenuItem1_Click(object sender, EventArgs e)
+        private void aboutPageToolStripMenuItem_Click(object sender, EventArgs e)
         {
             System.Diagnostics.Process.Start(pd.pd_about_url);
         }
@@ -1908,7 +1908,7 @@ namespace PSTConverter
             ac.ShowDialog();
         }
 
-        private void EXCHANGEUSERToolStripMenuItem_Click(object sender, EventArgs e)
+        private void btnExchangeUsers_Click(object sender, EventArgs e)
         {
             OSTExportToOffice365 p = new OSTExportToOffice365();
 
@@ -1946,7 +1946,7 @@ namespace PSTConverter
             p.ShowDialog();
         }
 
-        private void GRAPHUSERToolStripMenuItem_Click(object sender, EventArgs e)
+        private void toolStripButton2_Click(object sender, EventArgs e)
         {
             activationKeyToolStripMenuItem_Click(null, null);
         }

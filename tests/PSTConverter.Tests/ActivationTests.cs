@@ -21,7 +21,7 @@ namespace PSTConverter.Tests
                     details = Ui.Get<ListView>(d, "lstDetails").Items.Cast<ListViewItem>().Select(i => i.Text + ": " + i.SubItems[1].Text).ToArray();
                     d.Close();
                 });
-                Ui.Get<ToolStripButton>(form, "btnShowPrice").PerformClick();
+                Ui.Get<ToolStripButton>(form, "btnActivationKey").PerformClick();
                 Assert.Equal("Edition: Unlicensed", details.Last());
                 Assert.Equal(new[] { "Product", "Plan", "E-mail", "Start date", "Expiry date", "Status", "Edition" }, details.Select(d => d.Split(':')[0]));
             }
@@ -52,7 +52,7 @@ namespace PSTConverter.Tests
                     edition = Ui.Get<ListView>(d, "lstDetails").Items.Cast<ListViewItem>().Last().SubItems[1].Text;
                     d.Close();
                 });
-                Ui.Get<ToolStripButton>(form, "btnShowPrice").PerformClick();
+                Ui.Get<ToolStripButton>(form, "btnActivationKey").PerformClick();
                 Assert.Equal("Unlicensed", edition);
             }
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(keyName))

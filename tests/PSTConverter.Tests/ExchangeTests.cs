@@ -35,7 +35,7 @@ namespace PSTConverter.Tests
                     Click(d, "user@example.org", "");
                     d.Close();
                 });
-                Ui.Get<ToolStripButton>(form, "EXCHANGEUSERToolStripMenuItem").PerformClick();
+                Ui.Get<ToolStripButton>(form, "btnExchangeUsers").PerformClick();
                 Assert.Equal(new[] { "PST/OST file has been loaded.", "13936", "14000", "14054", "14258", "14376", "14466", "14498" }, ui.Messages);
             }
         }
@@ -57,7 +57,7 @@ namespace PSTConverter.Tests
                     state = Ui.Get<Label>(d, "_VALIDATIONLBL").Text + (Ui.Get<GroupBox>(d, "grpStatus").Enabled ? " started" : " stopped");
                     d.Close();
                 });
-                Ui.Get<ToolStripButton>(form, "EXCHANGEUSERToolStripMenuItem").PerformClick();
+                Ui.Get<ToolStripButton>(form, "btnExchangeUsers").PerformClick();
                 Assert.Equal("14158 stopped", state);
                 Assert.Contains("URI", ui.Messages[1]);
                 Assert.Equal("1418814250", ui.Messages[2]);
