@@ -703,7 +703,7 @@ namespace PSTConverter
                             try 
                             {
                                 TreeNode childNode1 = null;
-                                int localprenodeId = folderInfo1.ContentCount;    
+                                int contentCount = folderInfo1.ContentCount;    
                                 
                                 if (treeView1.InvokeRequired)
                                 {
@@ -712,9 +712,9 @@ namespace PSTConverter
                                         imageindex = GetFolderImageIndex(folderInfo1.DisplayName, folderInfo1.ContainerClass);
                                         childNode1 = treeNode.Nodes.Add(folderInfo1.DisplayName, folderInfo1.DisplayName, imageindex, imageindex);
                                         childNode1.Checked = true;
-                                        if (localprenodeId != 0)
+                                        if (contentCount != 0)
                                         {
-                                            childNode1.Text = childNode1.Text + " (" + localprenodeId.ToString() + ")";
+                                            childNode1.Text = childNode1.Text + " (" + contentCount.ToString() + ")";
                                         }
                                     });
                                 }
@@ -723,9 +723,9 @@ namespace PSTConverter
                                     imageindex = GetFolderImageIndex(folderInfo1.DisplayName, folderInfo1.ContainerClass);
                                     childNode1 = treeNode.Nodes.Add(folderInfo1.DisplayName, folderInfo1.DisplayName, imageindex, imageindex);
                                     childNode1.Checked = true;
-                                    if (localprenodeId != 0)
+                                    if (contentCount != 0)
                                     {
-                                        childNode1.Text = childNode1.Text + " (" + localprenodeId.ToString() + ")";
+                                        childNode1.Text = childNode1.Text + " (" + contentCount.ToString() + ")";
                                     }
                                 }
                                 
@@ -838,7 +838,7 @@ namespace PSTConverter
                     try
                     {
                         TreeNode childNode = null;
-                        int localPrenodeId = subfolderInfo.ContentCount;
+                        int contentCount = subfolderInfo.ContentCount;
                         if (treeView1.InvokeRequired)
                         {
                             treeView1.Invoke((MethodInvoker)delegate
@@ -846,9 +846,9 @@ namespace PSTConverter
                                 imageindex = GetFolderImageIndex(subfolderInfo.DisplayName, subfolderInfo.ContainerClass);
                                 childNode = parentNode.Nodes.Add(subfolderInfo.DisplayName, subfolderInfo.DisplayName, imageindex, imageindex);
                                 childNode.Checked = true;
-                                if (localPrenodeId != 0)
+                                if (contentCount != 0)
                                 {
-                                    childNode.Text = childNode.Text + " (" + localPrenodeId.ToString() + ")";
+                                    childNode.Text = childNode.Text + " (" + contentCount.ToString() + ")";
                                 }
                             });
 
@@ -859,9 +859,9 @@ namespace PSTConverter
                             imageindex = GetFolderImageIndex(subfolderInfo.DisplayName, subfolderInfo.ContainerClass);
                             childNode = parentNode.Nodes.Add(subfolderInfo.DisplayName, subfolderInfo.DisplayName, imageindex, imageindex);
                             childNode.Checked = true;
-                            if (localPrenodeId != 0)
+                            if (contentCount != 0)
                             {
-                                childNode.Text = childNode.Text + " (" + localPrenodeId.ToString() + ")";
+                                childNode.Text = childNode.Text + " (" + contentCount.ToString() + ")";
                             }
                         }
 
@@ -1242,9 +1242,9 @@ namespace PSTConverter
                         {
                             try
                             {
-                                string PathnName = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetFileName(a.FileName));
-                                if (SaveAttachment(PathnName, a.BinaryData))
-                                    lstAttachment.Items.Add(a.FileName, iconListManager.AddFileIcon(PathnName));
+                                string attachmentPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetFileName(a.FileName));
+                                if (SaveAttachment(attachmentPath, a.BinaryData))
+                                    lstAttachment.Items.Add(a.FileName, iconListManager.AddFileIcon(attachmentPath));
                             }
                             catch
                             {
