@@ -18,18 +18,12 @@ namespace PSTConverter {
         #region ::  globalization ::
 
         string path;
-        FolderInfo project1FolderInfoSource = null;
+        FolderInfo destinationFolder = null;
         PersonalStorage projectPersonalStorageSource = null;
         PersonalStorage projectPersonalStorageDestination = null;
         List<ExMailHeaderClass> AllMailBoxHeaderDetails;
-        string getcontrol;
-        string spl;
-        string nmv;
-        string pv;
-        string pvv;
-        string ptr;
-        string ptrv;
-        Boolean chk;
+        string exportFormat;
+        Boolean cancelRequested;
         List<savingLogProgress> m_save_log_all;
         savingLogProgress m_save_log_A = null;
         StreamWriter File_Unfiltered_formate = null;
@@ -64,18 +58,18 @@ namespace PSTConverter {
 
         private TreeView TriViewFoldersListTree;
         private string rs;
-        private string gr;
-        private string rts;
-        private List<clsFolderList> lostfls;
-        private Product pds;
-        private List<string> lstschrs;
+        private string destinationStoreName;
+        private string sourceOSTPath;
+        private List<clsFolderList> folderList;
+        private Product productInfo;
+        private List<string> specialCharacters;
         private string tempPATH;
-        private List<ExMailBoxDetailsClass> folbas;
+        private List<ExMailBoxDetailsClass> allMailBoxDetails;
         private List<ExMailBoxFolderTreeClass> AllMailBoxfolderTreeList;
         private List<ExMailBoxTableList> AllMailBox_TableList;
         private Hashtable HashListOfMailBoxTables;
-        private PSTConverter PSTR;
-        private Boolean pubdb;
+        private PSTConverter mailBoxRecovery;
+        private Boolean isPublicDatabase;
 
         #endregion
 
@@ -85,19 +79,19 @@ namespace PSTConverter {
 
         public string SoftwareAs { get { return rs; } set { rs = value; } }
 
-        public string DestinationStoreName { get { return gr; } set { gr = value; } }
+        public string DestinationStoreName { get { return destinationStoreName; } set { destinationStoreName = value; } }
 
-        public string SourceOSTPath { get { return rts; } set { rts = value; } }
+        public string SourceOSTPath { get { return sourceOSTPath; } set { sourceOSTPath = value; } }
 
-        public List<clsFolderList> FolderList { get { return lostfls; } set { lostfls = value; } }
+        public List<clsFolderList> FolderList { get { return folderList; } set { folderList = value; } }
 
-        public Product ProductInfo { get { return pds; } set { pds = value; } }
+        public Product ProductInfo { get { return productInfo; } set { productInfo = value; } }
 
-        public List<string> LstSpecialCharaters { get { return lstschrs; } set { lstschrs = value; } }
+        public List<string> LstSpecialCharaters { get { return specialCharacters; } set { specialCharacters = value; } }
 
         public string tempPath { get { return tempPATH; } set { tempPATH = value; } }
 
-        public List<ExMailBoxDetailsClass> AllMailBoxDetails { get { return folbas; } set { folbas = value; } }
+        public List<ExMailBoxDetailsClass> AllMailBoxDetails { get { return allMailBoxDetails; } set { allMailBoxDetails = value; } }
 
         public List<ExMailBoxFolderTreeClass> AllMailboxFolderTreeList { get { return AllMailBoxfolderTreeList; } set { AllMailBoxfolderTreeList = value; } }
 
@@ -105,9 +99,9 @@ namespace PSTConverter {
 
         public Hashtable HashListOfTables { get { return HashListOfMailBoxTables; } set { HashListOfMailBoxTables = value; } }
 
-        public PSTConverter MailBoxRecovery { get { return PSTR; } set { PSTR = value; } }
+        public PSTConverter MailBoxRecovery { get { return mailBoxRecovery; } set { mailBoxRecovery = value; } }
 
-        public Boolean IsPublicDatabase { get { return pubdb; } set { pubdb = value; } }
+        public Boolean IsPublicDatabase { get { return isPublicDatabase; } set { isPublicDatabase = value; } }
 
         #endregion
 
@@ -118,13 +112,7 @@ namespace PSTConverter {
             path = "";
             AllMailBoxHeaderDetails = new List<ExMailHeaderClass>();
             // The mode defaults to PST export until the combo box selection changes it.
-            getcontrol = ResourceStrings.StringTable.ncOQPPXCFC(0);
-            spl = String.Empty;
-            nmv = String.Empty;
-            pv = String.Empty;
-            pvv = String.Empty;
-            ptr = String.Empty;
-            ptrv = String.Empty;
+            exportFormat = ResourceStrings.StringTable.ncOQPPXCFC(0);
         }
 
         #endregion
@@ -132,8 +120,8 @@ namespace PSTConverter {
         #region ::  form load event  ::
 
         private void SaveostpstOptions_Load(Object sender, EventArgs e) {
-            chk = false;
-            // Selecting the default entry raises SelectedIndexChanged, which sets getcontrol to
+            cancelRequested = false;
+            // Selecting the default entry raises SelectedIndexChanged, which sets exportFormat to
             // match. The constructor already sets the same default in case the event does not
             // fire.
             Int32 index = cbopsts.FindString(ResourceStrings.StringTable.ncOQPPXCFC(10));
@@ -150,7 +138,7 @@ namespace PSTConverter {
             // click only raises the stop flag. The worker closes the form once it sees the flag.
             // At any other time the button closes the form directly.
             if (cancel.Text == ResourceStrings.StringTable.ncOQPPXCFC(62)) {
-                chk = true;
+                cancelRequested = true;
             } else {
                 base.Close();
             }
@@ -160,27 +148,27 @@ namespace PSTConverter {
 
         #region ::  personal storage createion  ::
 
-        private void ppt(String s, String srd) {
+        private void OpenDestinationStore(String storePath, String storeName) {
             #region :: Personal  Storage Create If Not Exists ::
             //// code to save ost folder list to pst
-            if (!File.Exists(s)) {
+            if (!File.Exists(storePath)) {
                 // A missing destination file is created as a Unicode PST.
-                this.projectPersonalStorageDestination = PersonalStorage.Create(s, FileFormatVersion.Unicode);
+                this.projectPersonalStorageDestination = PersonalStorage.Create(storePath, FileFormatVersion.Unicode);
             } else {
                 // An existing file is opened for writing. If it cannot be opened as a store, it is
                 // deleted and recreated empty, so its previous contents are lost.
                 try {
-                    this.projectPersonalStorageDestination = PersonalStorage.FromFile(s, true);
+                    this.projectPersonalStorageDestination = PersonalStorage.FromFile(storePath, true);
                 } catch (System.Exception) {
-                    File.Delete(s);
-                    this.projectPersonalStorageDestination = PersonalStorage.Create(s, FileFormatVersion.Unicode);
+                    File.Delete(storePath);
+                    this.projectPersonalStorageDestination = PersonalStorage.Create(storePath, FileFormatVersion.Unicode);
                 }
             }
             #endregion
             #region :: Adding Mailbox and Predifined Folders ::
             // The display name and predefined folders are set only when a store name is given.
-            if (srd != "") {
-                this.projectPersonalStorageDestination.Store.ChangeDisplayName(srd);
+            if (storeName != "") {
+                this.projectPersonalStorageDestination.Store.ChangeDisplayName(storeName);
                 // All predefined folders share one try block. The first one that throws, for
                 // example because it already exists, skips every folder after it.
                 try {
@@ -201,7 +189,7 @@ namespace PSTConverter {
         /// Errors from disposing the destination are swallowed, so this can be called even if no
         /// destination was opened.
         /// </summary>
-        private void dispose() {
+        private void DisposeDestination() {
             try {
                 this.projectPersonalStorageDestination.Dispose();
             } catch (System.Exception) {   }
@@ -209,20 +197,20 @@ namespace PSTConverter {
 
         #endregion
 
-        #region::   getFoldersOut  ::
+        #region::   CountCheckedFolders  ::
 
         /// <summary>
         /// Counts checked leaf nodes only. A node with children is counted through its children,
         /// whatever its own check state. A null collection counts as 0.
         /// </summary>
-        private Int32 getFoldersOut(TreeNodeCollection Nodes) {
+        private Int32 CountCheckedFolders(TreeNodeCollection Nodes) {
             Int32 itemID = 0;
             if (Nodes != null) {
                 foreach (TreeNode node in Nodes) {
                     if (node.Nodes.Count == 0 && node.Checked) {
                         itemID = itemID + 1;
                     } else if (node.Nodes.Count > 0) {
-                        itemID = itemID + getFoldersOut(node.Nodes);
+                        itemID = itemID + CountCheckedFolders(node.Nodes);
                     }
                 }
             }
@@ -234,7 +222,7 @@ namespace PSTConverter {
         #region ::  create pst folders listing  ::
 
         //sub folder create & selection
-        private String pcfs(String getFullPath) {
+        private String SelectDestinationFolder(String getFullPath) {
             try {
                 // The path is split on the platform separator, so folder names that contain that
                 // character would be split into extra levels.
@@ -246,23 +234,23 @@ namespace PSTConverter {
                     if (projectPersonalStorageDestination != null) {
                         try {
                             IEnumerable<FolderInfo> folderInfoCol = SubFolder.EnumerateFolders();
-                            Boolean FolderAv = false;
+                            Boolean folderExists = false;
                             //EnumerateFolders
                             foreach (FolderInfo folder in folderInfoCol) {
                                 if (folder.DisplayName == F) {
-                                    FolderAv = true;
+                                    folderExists = true;
                                     SubFolder = folder;
                                 }
                             }
-                            if (!FolderAv) {
+                            if (!folderExists) {
                                 SubFolder = SubFolder.AddSubFolder(F);
                             }
                         } catch { }
                     }
                 }
-                project1FolderInfoSource = SubFolder;
+                destinationFolder = SubFolder;
             } catch { }
-            String FullPath = project1FolderInfoSource.RetrieveFullPath();
+            String FullPath = destinationFolder.RetrieveFullPath();
             return FullPath;
         }
 
@@ -272,7 +260,7 @@ namespace PSTConverter {
         /// is empty, the class is picked from the folder's own name, and any other name falls back
         /// to the default class.
         /// </summary>
-        private String cpstmf(String getFullPath, String containerClass) {
+        private String CreateDestinationFolders(String getFullPath, String containerClass) {
             String[] path_split = getFullPath.Split(Path.DirectorySeparatorChar);
             // Exact matches are compared as given, while Contains tests use the lowercased class,
             // so those resource strings must be lowercase to match.
@@ -295,15 +283,15 @@ namespace PSTConverter {
                 if (projectPersonalStorageDestination != null) {
                     try {
                         IEnumerable<FolderInfo> folderInfoCol = SubFolder.EnumerateFolders();
-                        Boolean FolderAv = false;
+                        Boolean folderExists = false;
                         //EnumerateFolders
                         foreach (FolderInfo folder in folderInfoCol) {
                             if (folder.DisplayName == F) {
-                                FolderAv = true;
+                                folderExists = true;
                                 SubFolder = folder;
                             }
                         }
-                        if (!FolderAv) {
+                        if (!folderExists) {
                             // This one folder name always forces the default class, even when the
                             // source folder had a class of its own.
                             if (F == ResourceStrings.StringTable.ncOQPPXCFC(586)) {
@@ -333,7 +321,7 @@ namespace PSTConverter {
                 }
             }
             // Returns the root folder's path, not the path of the folder just created. Callers
-            // that need the target folder get it from pcfs.
+            // that need the target folder get it from SelectDestinationFolder.
             String FullPath = projectPersonalStorageDestination.RootFolder.RetrieveFullPath();
 
             return FullPath;
@@ -415,7 +403,7 @@ namespace PSTConverter {
         /// A null array gives null. A decoding failure gives an empty string, so callers can tell
         /// the two cases apart.
         /// </summary>
-        internal static string number_utf_8(byte[] bytes) {
+        internal static string BytesToUtf8String(byte[] bytes) {
             try {
                 if (bytes == null) {
                     return null;
@@ -436,7 +424,7 @@ namespace PSTConverter {
         /// The first array entry found inside text wins, in array order, and is returned through
         /// retstr. retstr is left unchanged when nothing matches.
         /// </summary>
-        private static Boolean getallbl(string text, string[] arrs, ref string retstr) {
+        private static Boolean FindContainedString(string text, string[] arrs, ref string retstr) {
             for (int i = 0; i < arrs.Length; i++) {
                 string arrstr = arrs[i];
                 if (text.Contains(arrstr)) {
@@ -454,7 +442,7 @@ namespace PSTConverter {
         private void save_btn_Click(Object sender, EventArgs e) {
             // Nothing starts until a target folder has been chosen with the browse button.
             if (path == "") {
-                MessageBox.Show(ResourceStrings.StringTable.ncOQPPXCFC(702), pds.pd_title);
+                MessageBox.Show(ResourceStrings.StringTable.ncOQPPXCFC(702), productInfo.pd_title);
                 return;
             }
 
@@ -462,7 +450,7 @@ namespace PSTConverter {
                 // Editions other than the one named by this string are told about the 30-item
                 // limit before the run begins.
                 if (rs != ResourceStrings.StringTable.ncOQPPXCFC(854)) {
-                    MessageBox.Show(ResourceStrings.StringTable.ncOQPPXCFC(866), pds.pd_title);
+                    MessageBox.Show(ResourceStrings.StringTable.ncOQPPXCFC(866), productInfo.pd_title);
                 }
                 // The export runs on a worker thread so the dialog keeps responding to the cancel
                 // button. Every control change inside work therefore goes through Invoke.
@@ -482,7 +470,7 @@ namespace PSTConverter {
                 progressBar1.Value = 0;
                 cancel.Text = ResourceStrings.StringTable.ncOQPPXCFC(1592);
                 save.Enabled = true;
-                MessageBox.Show(e.Error.Message, pds.pd_title);
+                MessageBox.Show(e.Error.Message, productInfo.pd_title);
             }
         }
 
@@ -842,11 +830,11 @@ string _Subject) {
         }
 
         /// <summary>
-        /// Does nothing until pcfs or an earlier call has set a target folder. The message is
+        /// Does nothing until SelectDestinationFolder or an earlier call has set a target folder. The message is
         /// marked as read.
         /// </summary>
         private void AddEmlToFolder(String emlFileName) {
-            if (project1FolderInfoSource != null) {
+            if (destinationFolder != null) {
                 Mime mime = Mime.Parse(emlFileName);
                 MimeEntity[] entities = mime.MimeEntities;
                 MapiMessage msg = new MapiMessage();
@@ -898,7 +886,7 @@ string _Subject) {
                     } catch {
                     }
                 }
-                project1FolderInfoSource.AddMessage(msg);
+                destinationFolder.AddMessage(msg);
             }
         }
 
@@ -1044,7 +1032,7 @@ string _Subject) {
 
         private void work(Object sender, DoWorkEventArgs e) {
             // The stop flag is reset so that a cancelled earlier run cannot stop this one.
-            chk = false;
+            cancelRequested = false;
             // A missing source file skips all export and all button resets.
             if (File.Exists(SourceOSTPath)) {
                 if (progressBar1.InvokeRequired) {
@@ -1067,36 +1055,36 @@ string _Subject) {
                 // The source store is opened once for the whole run and disposed when this block
                 // ends. The field gets the same instance, so it must not be used after the block.
                 using (PersonalStorage pst = projectPersonalStorageSource = PersonalStorage.FromFile(SourceOSTPath)) {
-                    if (getcontrol == ResourceStrings.StringTable.ncOQPPXCFC(0)) {
-                        ppt(getPSTPath(path), DestinationStoreName);
+                    if (exportFormat == ResourceStrings.StringTable.ncOQPPXCFC(0)) {
+                        OpenDestinationStore(getPSTPath(path), DestinationStoreName);
                         foreach (clsFolderList cfl in FolderList) {
-                            if (chk == true) {
+                            if (cancelRequested == true) {
                                 break;
                             } else if (cfl.TreeNode.Checked) {
                                 try {
-                                    FolderInfo project2FolderInfoSource = pst.GetFolderById(cfl.folderInfo.EntryId);
-                                    // cpstmf runs before pcfs so that missing folders are created
-                                    // with a container class. pcfs then finds those folders by
+                                    FolderInfo sourceFolder = pst.GetFolderById(cfl.folderInfo.EntryId);
+                                    // CreateDestinationFolders runs before SelectDestinationFolder so that missing folders are created
+                                    // with a container class. SelectDestinationFolder then finds those folders by
                                     // name and only selects the deepest one as the target; it
                                     // creates nothing new. Swapping the two calls would create the
                                     // folders without a class.
-                                    cpstmf(project2FolderInfoSource.RetrieveFullPath().ToString(), project2FolderInfoSource.ContainerClass);
-                                    // pcfs sets project1FolderInfoSource, which the message loop
+                                    CreateDestinationFolders(sourceFolder.RetrieveFullPath().ToString(), sourceFolder.ContainerClass);
+                                    // SelectDestinationFolder sets destinationFolder, which the message loop
                                     // below writes into. It must run for every folder before any
                                     // AddMessage, or messages land in the previous folder.
-                                    pcfs(project2FolderInfoSource.RetrieveFullPath().ToString());
+                                    SelectDestinationFolder(sourceFolder.RetrieveFullPath().ToString());
 
                                     m_save_log_A = new savingLogProgress();
                                     m_save_log_A.mailbox_name = DestinationStoreName;
-                                    m_save_log_A.folder_path = project2FolderInfoSource.RetrieveFullPath().ToString();
-                                    m_save_log_A.loaded_message_count = project2FolderInfoSource.ContentCount;
+                                    m_save_log_A.folder_path = sourceFolder.RetrieveFullPath().ToString();
+                                    m_save_log_A.loaded_message_count = sourceFolder.ContentCount;
                                     m_save_log_A.saved_message_count = 0;
 
                                     try {
                                         if (progressBar1.InvokeRequired) {
                                             this.progressBar1.Invoke((MethodInvoker)delegate () {
                                                 toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project2FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                                 if (m_save_log_A != null) {
                                                     this.Lst_Process_Report.AddObject(m_save_log_A);
                                                     this.Lst_Process_Report.RefreshObject(m_save_log_A);
@@ -1110,10 +1098,10 @@ string _Subject) {
                                                 Lst_Process_Report.EnsureVisible(Lst_Process_Report.GetItemCount() - 1);
                                             }
                                             toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project2FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                         }
 
-                                        MessageInfoCollection outListingAllOA = project2FolderInfoSource.GetContents();
+                                        MessageInfoCollection folderMessages = sourceFolder.GetContents();
 
                                         if (progressBar1.InvokeRequired) {
                                             this.progressBar1.Invoke((MethodInvoker)delegate () {
@@ -1121,25 +1109,25 @@ string _Subject) {
                                                 // progressBar1.Value = i (at most Count) never goes
                                                 // past it. For example, 12 items give Maximum 13 and
                                                 // values 1 through 12.
-                                                progressBar1.Maximum = outListingAllOA.Count + 1;
+                                                progressBar1.Maximum = folderMessages.Count + 1;
                                                 toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project2FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                             });
                                         } else {
-                                            progressBar1.Maximum = outListingAllOA.Count + 1;
+                                            progressBar1.Maximum = folderMessages.Count + 1;
                                             toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project2FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                         }
 
-                                        if (outListingAllOA.Count > 0) {
+                                        if (folderMessages.Count > 0) {
                                             int i = 0;
-                                            int totalmsg = outListingAllOA.Count;
-                                            foreach (MessageInfo outListinfoA in outListingAllOA) {
-                                                // chk is set from the UI thread by the cancel
+                                            int totalmsg = folderMessages.Count;
+                                            foreach (MessageInfo messageInfo in folderMessages) {
+                                                // cancelRequested is set from the UI thread by the cancel
                                                 // button. It is read only between items and between
                                                 // folders, so the current item always finishes
                                                 // before the run stops.
-                                                if (chk == true) {
+                                                if (cancelRequested == true) {
                                                     break;
                                                 } else {
                                                     i = i + 1;
@@ -1153,8 +1141,8 @@ string _Subject) {
                                                         break;
                                                     } else {
                                                         try {
-                                                            MapiMessage msg = pst.ExtractMessage(outListinfoA);
-                                                            project1FolderInfoSource.AddMessage(msg);
+                                                            MapiMessage msg = pst.ExtractMessage(messageInfo);
+                                                            destinationFolder.AddMessage(msg);
                                                             if (label1.InvokeRequired) {
                                                                 this.label1.Invoke((MethodInvoker)delegate () {
                                                                     progressBar1.Value = i;
@@ -1185,44 +1173,44 @@ string _Subject) {
                                 }
                             }
                         }
-                    } else if ((getcontrol == ResourceStrings.StringTable.ncOQPPXCFC(1128)) || (getcontrol == ResourceStrings.StringTable.ncOQPPXCFC(1434)) || (getcontrol == ResourceStrings.StringTable.ncOQPPXCFC(1444))) {// msg, vcf, ics
+                    } else if ((exportFormat == ResourceStrings.StringTable.ncOQPPXCFC(1128)) || (exportFormat == ResourceStrings.StringTable.ncOQPPXCFC(1434)) || (exportFormat == ResourceStrings.StringTable.ncOQPPXCFC(1444))) {// msg, vcf, ics
                         foreach (clsFolderList cfl in FolderList) {
-                            if (chk == true) {
+                            if (cancelRequested == true) {
                                 break;
                             } else if (cfl.TreeNode.Checked) {
                                 try {
-                                    FolderInfo project1FolderInfoSourceA = pst.GetFolderById(cfl.folderInfo.EntryId);
-                                    string bc;
+                                    FolderInfo sourceFolder = pst.GetFolderById(cfl.folderInfo.EntryId);
+                                    string folderDirectory;
                                     // The output folder mirrors the source path with
                                     // CleanFolderPath applied. Directory.CreateDirectory also
                                     // creates any missing parents.
-                                    bc = path + ResourceStrings.StringTable.ncOQPPXCFC(1282) + CleanFolderPath(project1FolderInfoSourceA.RetrieveFullPath().ToString());
-                                    System.IO.Directory.CreateDirectory(bc);
+                                    folderDirectory = path + ResourceStrings.StringTable.ncOQPPXCFC(1282) + CleanFolderPath(sourceFolder.RetrieveFullPath().ToString());
+                                    System.IO.Directory.CreateDirectory(folderDirectory);
 
                                     m_save_log_A = new savingLogProgress();
                                     m_save_log_A.mailbox_name = DestinationStoreName;
-                                    m_save_log_A.folder_path = project1FolderInfoSourceA.RetrieveFullPath().ToString();
-                                    m_save_log_A.loaded_message_count = project1FolderInfoSourceA.ContentCount;
+                                    m_save_log_A.folder_path = sourceFolder.RetrieveFullPath().ToString();
+                                    m_save_log_A.loaded_message_count = sourceFolder.ContentCount;
                                     m_save_log_A.saved_message_count = 0;
 
                                     try {
                                         if (progressBar1.InvokeRequired) {
                                             this.progressBar1.Invoke((MethodInvoker)delegate () {
                                                 label1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project1FolderInfoSourceA.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                             });
                                         } else {
                                             label1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project1FolderInfoSourceA.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                         }
 
-                                        MessageInfoCollection outListingAllObjA = project1FolderInfoSourceA.GetContents();
+                                        MessageInfoCollection folderMessages = sourceFolder.GetContents();
 
                                         if (progressBar1.InvokeRequired) {
                                             this.progressBar1.Invoke((MethodInvoker)delegate () {
-                                                progressBar1.Maximum = outListingAllObjA.Count + 1;
+                                                progressBar1.Maximum = folderMessages.Count + 1;
                                                 label1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project1FolderInfoSourceA.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                                 if (m_save_log_A != null) {
                                                     this.Lst_Process_Report.AddObject(m_save_log_A);
                                                     this.Lst_Process_Report.RefreshObject(m_save_log_A);
@@ -1230,9 +1218,9 @@ string _Subject) {
                                                 }
                                             });
                                         } else {
-                                            progressBar1.Maximum = outListingAllObjA.Count + 1;
+                                            progressBar1.Maximum = folderMessages.Count + 1;
                                             toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project1FolderInfoSourceA.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                             if (m_save_log_A != null) {
                                                 this.Lst_Process_Report.AddObject(m_save_log_A);
                                                 this.Lst_Process_Report.RefreshObject(m_save_log_A);
@@ -1240,11 +1228,11 @@ string _Subject) {
                                             }
                                         }
 
-                                        if (outListingAllObjA.Count > 0) {
+                                        if (folderMessages.Count > 0) {
                                             int i = 0;
-                                            int totalmsg = outListingAllObjA.Count;
-                                            foreach (MessageInfo outListinfoA in outListingAllObjA) {
-                                                if (chk == true) {
+                                            int totalmsg = folderMessages.Count;
+                                            foreach (MessageInfo messageInfo in folderMessages) {
+                                                if (cancelRequested == true) {
                                                     break;
                                                 } else {
                                                     i = i + 1;
@@ -1257,35 +1245,35 @@ string _Subject) {
                                                     }
 
                                                     try {
-                                                        MapiMessage msg = pst.ExtractMessage(outListinfoA);
+                                                        MapiMessage msg = pst.ExtractMessage(messageInfo);
 
                                                         // The file name is built from the subject with
                                                         // several characters replaced. Messages whose
                                                         // cleaned subjects are the same map to the same file
                                                         // name, and FreeFileName numbers the later ones.
                                                         String name = msg.Subject.Replace(ResourceStrings.StringTable.ncOQPPXCFC(1150), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1282), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1276), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1264), ResourceStrings.StringTable.ncOQPPXCFC(36));
-                                                        if (getcontrol == ResourceStrings.StringTable.ncOQPPXCFC(1434)) {
+                                                        if (exportFormat == ResourceStrings.StringTable.ncOQPPXCFC(1434)) {
                                                             try {
-                                                                Aspose.Email.Mapi.MapiContact mpcnt = new Aspose.Email.Mapi.MapiContact();
+                                                                Aspose.Email.Mapi.MapiContact contact = new Aspose.Email.Mapi.MapiContact();
                                                                 // The cast throws for items that are not contacts.
                                                                 // That is caught, so such items are skipped with no
                                                                 // file written and are not counted as saved.
-                                                                mpcnt = (Aspose.Email.Mapi.MapiContact)msg.ToMapiMessageItem();
-                                                                mpcnt.Save(FreeFileName(bc + ResourceStrings.StringTable.ncOQPPXCFC(1282) + name, ResourceStrings.StringTable.ncOQPPXCFC(1454)), Aspose.Email.Mapi.ContactSaveFormat.VCard);
+                                                                contact = (Aspose.Email.Mapi.MapiContact)msg.ToMapiMessageItem();
+                                                                contact.Save(FreeFileName(folderDirectory + ResourceStrings.StringTable.ncOQPPXCFC(1282) + name, ResourceStrings.StringTable.ncOQPPXCFC(1454)), Aspose.Email.Mapi.ContactSaveFormat.VCard);
                                                                 m_save_log_A.saved_message_count++;
                                                             } catch {
                                                             }
-                                                        } else if (getcontrol == ResourceStrings.StringTable.ncOQPPXCFC(1444)) {
+                                                        } else if (exportFormat == ResourceStrings.StringTable.ncOQPPXCFC(1444)) {
                                                             try {
-                                                                Aspose.Email.Mapi.MapiCalendar mpmpcal = new MapiCalendar();
-                                                                mpmpcal = (Aspose.Email.Mapi.MapiCalendar)msg.ToMapiMessageItem();
-                                                                mpmpcal.Save(FreeFileName(bc + ResourceStrings.StringTable.ncOQPPXCFC(1282) + name, ResourceStrings.StringTable.ncOQPPXCFC(1466)), AppointmentSaveFormat.Ics);
+                                                                Aspose.Email.Mapi.MapiCalendar calendar = new MapiCalendar();
+                                                                calendar = (Aspose.Email.Mapi.MapiCalendar)msg.ToMapiMessageItem();
+                                                                calendar.Save(FreeFileName(folderDirectory + ResourceStrings.StringTable.ncOQPPXCFC(1282) + name, ResourceStrings.StringTable.ncOQPPXCFC(1466)), AppointmentSaveFormat.Ics);
                                                                 m_save_log_A.saved_message_count++;
                                                             } catch {
                                                             }
                                                         } else {
                                                             try {
-                                                                msg.Save(FreeFileName(bc + ResourceStrings.StringTable.ncOQPPXCFC(1282) + name, ResourceStrings.StringTable.ncOQPPXCFC(1478)));
+                                                                msg.Save(FreeFileName(folderDirectory + ResourceStrings.StringTable.ncOQPPXCFC(1282) + name, ResourceStrings.StringTable.ncOQPPXCFC(1478)));
                                                                 m_save_log_A.saved_message_count++;
                                                             } catch {
                                                             }
@@ -1320,19 +1308,19 @@ string _Subject) {
                                 }
                             }
                         }
-                    } else if (getcontrol == ResourceStrings.StringTable.ncOQPPXCFC(1490)) {
+                    } else if (exportFormat == ResourceStrings.StringTable.ncOQPPXCFC(1490)) {
                         foreach (clsFolderList cfl in FolderList) {
-                            if (chk == true) {
+                            if (cancelRequested == true) {
                                 break;
                             } else if (cfl.TreeNode.Checked) {
                                 try {
-                                    FolderInfo project3FolderInfoSource = pst.GetFolderById(cfl.folderInfo.EntryId);
-                                    String newName = path + ResourceStrings.StringTable.ncOQPPXCFC(1282) + CleanFolderPath(project3FolderInfoSource.RetrieveFullPath().ToString());
+                                    FolderInfo sourceFolder = pst.GetFolderById(cfl.folderInfo.EntryId);
+                                    String newName = path + ResourceStrings.StringTable.ncOQPPXCFC(1282) + CleanFolderPath(sourceFolder.RetrieveFullPath().ToString());
 
                                     m_save_log_A = new savingLogProgress();
                                     m_save_log_A.mailbox_name = DestinationStoreName;
-                                    m_save_log_A.folder_path = project3FolderInfoSource.RetrieveFullPath().ToString();
-                                    m_save_log_A.loaded_message_count = project3FolderInfoSource.ContentCount;
+                                    m_save_log_A.folder_path = sourceFolder.RetrieveFullPath().ToString();
+                                    m_save_log_A.loaded_message_count = sourceFolder.ContentCount;
                                     m_save_log_A.saved_message_count = 0;
 
                                     System.IO.Directory.CreateDirectory(newName);
@@ -1341,20 +1329,20 @@ string _Subject) {
                                         if (progressBar1.InvokeRequired) {
                                             this.progressBar1.Invoke((MethodInvoker)delegate () {
                                                 toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project3FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                             });
                                         } else {
                                             toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project3FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                         }
 
-                                        MessageInfoCollection outListingAllObjMail = project3FolderInfoSource.GetContents();
+                                        MessageInfoCollection folderMessages = sourceFolder.GetContents();
 
                                         if (progressBar1.InvokeRequired) {
                                             this.progressBar1.Invoke((MethodInvoker)delegate () {
-                                                progressBar1.Maximum = outListingAllObjMail.Count + 1;
+                                                progressBar1.Maximum = folderMessages.Count + 1;
                                                 toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project3FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                                 if (m_save_log_A != null) {
                                                     this.Lst_Process_Report.AddObject(m_save_log_A);
                                                     this.Lst_Process_Report.RefreshObject(m_save_log_A);
@@ -1362,9 +1350,9 @@ string _Subject) {
                                                 }
                                             });
                                         } else {
-                                            progressBar1.Maximum = outListingAllObjMail.Count + 1;
+                                            progressBar1.Maximum = folderMessages.Count + 1;
                                             toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project3FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                             if (m_save_log_A != null) {
                                                 this.Lst_Process_Report.AddObject(m_save_log_A);
                                                 this.Lst_Process_Report.RefreshObject(m_save_log_A);
@@ -1372,11 +1360,11 @@ string _Subject) {
                                             }
                                         }
 
-                                        if (outListingAllObjMail.Count > 0) {
+                                        if (folderMessages.Count > 0) {
                                             int i = 0;
-                                            int totalmsg = outListingAllObjMail.Count;
-                                            foreach (MessageInfo outListinfoMail in outListingAllObjMail) {
-                                                if (chk == true) {
+                                            int totalmsg = folderMessages.Count;
+                                            foreach (MessageInfo messageInfo in folderMessages) {
+                                                if (cancelRequested == true) {
                                                     break;
                                                 } else {
                                                     i = i + 1;
@@ -1385,7 +1373,7 @@ string _Subject) {
                                                     }
 
                                                     try {
-                                                        MapiMessage msg = pst.ExtractMessage(outListinfoMail);
+                                                        MapiMessage msg = pst.ExtractMessage(messageInfo);
 
                                                         // Items whose message class contains any of these
                                                         // five strings are not saved but are still counted
@@ -1425,14 +1413,14 @@ string _Subject) {
                                 }
                             }
                         }
-                    } else if (getcontrol == ResourceStrings.StringTable.ncOQPPXCFC(1512)) {
+                    } else if (exportFormat == ResourceStrings.StringTable.ncOQPPXCFC(1512)) {
                         foreach (clsFolderList cfl in FolderList) {
-                            if (chk == true) {
+                            if (cancelRequested == true) {
                                 break;
                             } else if (cfl.TreeNode.Checked) {
                                 try {
-                                    FolderInfo project4FolderInfoSource = pst.GetFolderById(cfl.folderInfo.EntryId);
-                                    String newName = path + ResourceStrings.StringTable.ncOQPPXCFC(1282) + CleanFolderPath(project4FolderInfoSource.RetrieveFullPath().ToString());
+                                    FolderInfo sourceFolder = pst.GetFolderById(cfl.folderInfo.EntryId);
+                                    String newName = path + ResourceStrings.StringTable.ncOQPPXCFC(1282) + CleanFolderPath(sourceFolder.RetrieveFullPath().ToString());
                                     // This mode replaces one more string in the folder path than
                                     // the other modes do.
                                     newName = newName.Replace(ResourceStrings.StringTable.ncOQPPXCFC(1264), ResourceStrings.StringTable.ncOQPPXCFC(36));
@@ -1440,16 +1428,16 @@ string _Subject) {
                                     //Savelog
                                     m_save_log_A = new savingLogProgress();
                                     m_save_log_A.mailbox_name = DestinationStoreName;
-                                    m_save_log_A.folder_path = project4FolderInfoSource.RetrieveFullPath().ToString();
-                                    m_save_log_A.loaded_message_count = project4FolderInfoSource.ContentCount;
+                                    m_save_log_A.folder_path = sourceFolder.RetrieveFullPath().ToString();
+                                    m_save_log_A.loaded_message_count = sourceFolder.ContentCount;
                                     m_save_log_A.saved_message_count = 0;
 
                                     System.IO.Directory.CreateDirectory(newName);
                                     // In this mode the filter is applied to the folder's container
                                     // class. A filtered folder gets a directory but no text file
                                     // and no log row.
-                                    if (!project4FolderInfoSource.ContainerClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(542)) && !project4FolderInfoSource.ContainerClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(410)) && !project4FolderInfoSource.ContainerClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(468)) && !project4FolderInfoSource.ContainerClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(252)) && !project4FolderInfoSource.ContainerClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(350))) {
-                                        String name = project4FolderInfoSource.DisplayName.Replace(ResourceStrings.StringTable.ncOQPPXCFC(1150), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1282), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1276), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1264), ResourceStrings.StringTable.ncOQPPXCFC(36));
+                                    if (!sourceFolder.ContainerClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(542)) && !sourceFolder.ContainerClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(410)) && !sourceFolder.ContainerClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(468)) && !sourceFolder.ContainerClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(252)) && !sourceFolder.ContainerClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(350))) {
+                                        String name = sourceFolder.DisplayName.Replace(ResourceStrings.StringTable.ncOQPPXCFC(1150), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1282), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1276), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1264), ResourceStrings.StringTable.ncOQPPXCFC(36));
                                         String mailbox_file = newName + ResourceStrings.StringTable.ncOQPPXCFC(1282) + name + ResourceStrings.StringTable.ncOQPPXCFC(1524);
                                         // One combined file is written per folder and named after
                                         // the folder's display name. It is closed after the
@@ -1461,7 +1449,7 @@ string _Subject) {
                                             if (progressBar1.InvokeRequired) {
                                                 this.progressBar1.Invoke((MethodInvoker)delegate () {
                                                     toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                                    toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project4FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                                    toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                                     if (m_save_log_A != null) {
                                                         this.Lst_Process_Report.AddObject(m_save_log_A);
                                                         this.Lst_Process_Report.RefreshObject(m_save_log_A);
@@ -1470,7 +1458,7 @@ string _Subject) {
                                                 });
                                             } else {
                                                 toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project4FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                                 if (m_save_log_A != null) {
                                                     this.Lst_Process_Report.AddObject(m_save_log_A);
                                                     this.Lst_Process_Report.RefreshObject(m_save_log_A);
@@ -1478,25 +1466,25 @@ string _Subject) {
                                                 }
                                             }
 
-                                            MessageInfoCollection outListingAllObjMailUnfilter = project4FolderInfoSource.GetContents();
+                                            MessageInfoCollection folderMessages = sourceFolder.GetContents();
 
                                             if (progressBar1.InvokeRequired) {
                                                 this.progressBar1.Invoke((MethodInvoker)delegate () {
-                                                    progressBar1.Maximum = outListingAllObjMailUnfilter.Count + 1;
+                                                    progressBar1.Maximum = folderMessages.Count + 1;
                                                     toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                                    toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project4FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                                    toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                                 });
                                             } else {
-                                                progressBar1.Maximum = outListingAllObjMailUnfilter.Count + 1;
+                                                progressBar1.Maximum = folderMessages.Count + 1;
                                                 toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project4FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                             }
 
-                                            if (outListingAllObjMailUnfilter.Count > 0) {
+                                            if (folderMessages.Count > 0) {
                                                 int i = 0;
-                                                int totalmsg = outListingAllObjMailUnfilter.Count;
-                                                foreach (MessageInfo outListinfoMailUnfilter in outListingAllObjMailUnfilter) {
-                                                    if (chk == true) {
+                                                int totalmsg = folderMessages.Count;
+                                                foreach (MessageInfo messageInfo in folderMessages) {
+                                                    if (cancelRequested == true) {
                                                         break;
                                                     } else {
                                                         i = i + 1;
@@ -1504,7 +1492,7 @@ string _Subject) {
                                                             break;
                                                         }
                                                         try {
-                                                            MapiMessage msg = pst.ExtractMessage(outListinfoMailUnfilter);
+                                                            MapiMessage msg = pst.ExtractMessage(messageInfo);
 
                                                             if (!msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(542)) && !msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(410)) && !msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(468)) && !msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(252)) && !msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(350))) {
                                                                 String msgName = msg.Subject.Replace(ResourceStrings.StringTable.ncOQPPXCFC(1150), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1282), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1276), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1264), ResourceStrings.StringTable.ncOQPPXCFC(36));
@@ -1567,27 +1555,27 @@ string _Subject) {
                                 }
                             }
                         }
-                    } else if (getcontrol == ResourceStrings.StringTable.ncOQPPXCFC(1138)) {
+                    } else if (exportFormat == ResourceStrings.StringTable.ncOQPPXCFC(1138)) {
                         foreach (clsFolderList cfl in FolderList) {
-                            if (chk == true) {
+                            if (cancelRequested == true) {
                                 break;
                             } else if (cfl.TreeNode.Checked) {
                                 try {
-                                    FolderInfo project5FolderInfoSource = pst.GetFolderById(cfl.folderInfo.EntryId);
-                                    String newName = path + ResourceStrings.StringTable.ncOQPPXCFC(1282) + CleanFolderPath(project5FolderInfoSource.RetrieveFullPath().ToString());
+                                    FolderInfo sourceFolder = pst.GetFolderById(cfl.folderInfo.EntryId);
+                                    String newName = path + ResourceStrings.StringTable.ncOQPPXCFC(1282) + CleanFolderPath(sourceFolder.RetrieveFullPath().ToString());
                                     System.IO.Directory.CreateDirectory(newName);
 
                                     m_save_log_A = new savingLogProgress();
                                     m_save_log_A.mailbox_name = DestinationStoreName;
-                                    m_save_log_A.folder_path = project5FolderInfoSource.RetrieveFullPath().ToString();
-                                    m_save_log_A.loaded_message_count = project5FolderInfoSource.ContentCount;
+                                    m_save_log_A.folder_path = sourceFolder.RetrieveFullPath().ToString();
+                                    m_save_log_A.loaded_message_count = sourceFolder.ContentCount;
                                     m_save_log_A.saved_message_count = 0;
 
                                     try {
                                         if (progressBar1.InvokeRequired) {
                                             this.progressBar1.Invoke((MethodInvoker)delegate () {
                                                 toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project5FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                                 if (m_save_log_A != null) {
                                                     this.Lst_Process_Report.AddObject(m_save_log_A);
                                                     this.Lst_Process_Report.RefreshObject(m_save_log_A);
@@ -1596,7 +1584,7 @@ string _Subject) {
                                             });
                                         } else {
                                             toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project5FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                             if (m_save_log_A != null) {
                                                 this.Lst_Process_Report.AddObject(m_save_log_A);
                                                 this.Lst_Process_Report.RefreshObject(m_save_log_A);
@@ -1604,25 +1592,25 @@ string _Subject) {
                                             }
                                         }
 
-                                        MessageInfoCollection outListingAllObja = project5FolderInfoSource.GetContents();
+                                        MessageInfoCollection folderMessages = sourceFolder.GetContents();
 
                                         if (progressBar1.InvokeRequired) {
                                             this.progressBar1.Invoke((MethodInvoker)delegate () {
-                                                progressBar1.Maximum = outListingAllObja.Count + 1;
+                                                progressBar1.Maximum = folderMessages.Count + 1;
                                                 toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project5FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                             });
                                         } else {
-                                            progressBar1.Maximum = outListingAllObja.Count + 1;
+                                            progressBar1.Maximum = folderMessages.Count + 1;
                                             toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project5FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                         }
 
-                                        if (outListingAllObja.Count > 0) {
+                                        if (folderMessages.Count > 0) {
                                             int i = 0;
-                                            int totalmsg = outListingAllObja.Count;
-                                            foreach (MessageInfo outListinfoA in outListingAllObja) {
-                                                if (chk == true) {
+                                            int totalmsg = folderMessages.Count;
+                                            foreach (MessageInfo messageInfo in folderMessages) {
+                                                if (cancelRequested == true) {
                                                     break;
                                                 } else {
                                                     i = i + 1;
@@ -1631,7 +1619,7 @@ string _Subject) {
                                                     }
 
                                                     try {
-                                                        MapiMessage msg = pst.ExtractMessage(outListinfoA);
+                                                        MapiMessage msg = pst.ExtractMessage(messageInfo);
 
                                                         if (!msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(542)) && !msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(410)) && !msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(468)) && !msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(252)) && !msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(350))) {
                                                             String name = msg.Subject.Replace(ResourceStrings.StringTable.ncOQPPXCFC(1150), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1282), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1276), ResourceStrings.StringTable.ncOQPPXCFC(36)).Replace(ResourceStrings.StringTable.ncOQPPXCFC(1264), ResourceStrings.StringTable.ncOQPPXCFC(36));
@@ -1670,28 +1658,28 @@ string _Subject) {
                                 }
                             }
                         }
-                    } else if (getcontrol == ResourceStrings.StringTable.ncOQPPXCFC(1088)) {
+                    } else if (exportFormat == ResourceStrings.StringTable.ncOQPPXCFC(1088)) {
                         foreach (clsFolderList cfl in FolderList) {
-                            if (chk == true) {
+                            if (cancelRequested == true) {
                                 break;
                             } else if (cfl.TreeNode.Checked) {
 
                                 try {
-                                    FolderInfo project6FolderInfoSource = pst.GetFolderById(cfl.folderInfo.EntryId);
-                                    String newName = path + ResourceStrings.StringTable.ncOQPPXCFC(1282) + CleanFolderPath(project6FolderInfoSource.RetrieveFullPath().ToString());
+                                    FolderInfo sourceFolder = pst.GetFolderById(cfl.folderInfo.EntryId);
+                                    String newName = path + ResourceStrings.StringTable.ncOQPPXCFC(1282) + CleanFolderPath(sourceFolder.RetrieveFullPath().ToString());
                                     System.IO.Directory.CreateDirectory(newName);
 
                                     m_save_log_A = new savingLogProgress();
                                     m_save_log_A.mailbox_name = DestinationStoreName;
-                                    m_save_log_A.folder_path = project6FolderInfoSource.RetrieveFullPath().ToString();
-                                    m_save_log_A.loaded_message_count = project6FolderInfoSource.ContentCount;
+                                    m_save_log_A.folder_path = sourceFolder.RetrieveFullPath().ToString();
+                                    m_save_log_A.loaded_message_count = sourceFolder.ContentCount;
                                     m_save_log_A.saved_message_count = 0;
 
                                     try {
                                         if (progressBar1.InvokeRequired) {
                                             this.progressBar1.Invoke((MethodInvoker)delegate () {
                                                 label1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project6FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                                 if (m_save_log_A != null) {
                                                     this.Lst_Process_Report.AddObject(m_save_log_A);
                                                     this.Lst_Process_Report.RefreshObject(m_save_log_A);
@@ -1700,7 +1688,7 @@ string _Subject) {
                                             });
                                         } else {
                                             label1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project6FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                             if (m_save_log_A != null) {
                                                 this.Lst_Process_Report.AddObject(m_save_log_A);
                                                 this.Lst_Process_Report.RefreshObject(m_save_log_A);
@@ -1708,25 +1696,25 @@ string _Subject) {
                                             }
                                         }
 
-                                        MessageInfoCollection outListingAllObjv = project6FolderInfoSource.GetContents();
+                                        MessageInfoCollection folderMessages = sourceFolder.GetContents();
 
                                         if (progressBar1.InvokeRequired) {
                                             this.progressBar1.Invoke((MethodInvoker)delegate () {
-                                                progressBar1.Maximum = outListingAllObjv.Count + 1;
-                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project6FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                                progressBar1.Maximum = folderMessages.Count + 1;
+                                                toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                                 label1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
                                             });
                                         } else {
-                                            progressBar1.Maximum = outListingAllObjv.Count + 1;
+                                            progressBar1.Maximum = folderMessages.Count + 1;
                                             label1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1300);
-                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + project6FolderInfoSource.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
+                                            toolStripStatusLabel1.Text = ResourceStrings.StringTable.ncOQPPXCFC(1334) + sourceFolder.RetrieveFullPath().ToString() + ResourceStrings.StringTable.ncOQPPXCFC(1380);
                                         }
 
-                                        if (outListingAllObjv.Count > 0) {
+                                        if (folderMessages.Count > 0) {
                                             int i = 0;
-                                            int totalmsg = outListingAllObjv.Count;
-                                            foreach (MessageInfo outListinfov in outListingAllObjv) {
-                                                if (chk == true) {
+                                            int totalmsg = folderMessages.Count;
+                                            foreach (MessageInfo messageInfo in folderMessages) {
+                                                if (cancelRequested == true) {
                                                     break;
                                                 } else {
                                                     i = i + 1;
@@ -1735,7 +1723,7 @@ string _Subject) {
                                                     }
 
                                                     try {
-                                                        MapiMessage msg = pst.ExtractMessage(outListinfov);
+                                                        MapiMessage msg = pst.ExtractMessage(messageInfo);
 
                                                         if (!msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(542)) && !msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(410)) && !msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(468)) && !msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(252)) && !msg.MessageClass.ToLower().Contains(ResourceStrings.StringTable.ncOQPPXCFC(350)))
                                                         {
@@ -1778,10 +1766,10 @@ string _Subject) {
                         }
                     }
                 }
-                // Only the PST mode opens a destination store (through ppt at the start of that
+                // Only the PST mode opens a destination store (through OpenDestinationStore at the start of that
                 // branch), so only that mode releases it here, after all folders are written.
-                if (getcontrol == ResourceStrings.StringTable.ncOQPPXCFC(0)) {
-                    dispose();
+                if (exportFormat == ResourceStrings.StringTable.ncOQPPXCFC(0)) {
+                    DisposeDestination();
                 }
 
                 // The controls are restored after every completed or cancelled run over an
@@ -1801,7 +1789,7 @@ string _Subject) {
             }
 
             // A cancelled run closes the dialog instead of showing the completion message.
-            if (chk == true) {
+            if (cancelRequested == true) {
                 if (progressBar1.InvokeRequired) {
                     this.progressBar1.Invoke((MethodInvoker)delegate () {
                         Close();
@@ -1810,7 +1798,7 @@ string _Subject) {
                     Close();
                 }
             } else if (File.Exists(SourceOSTPath)) {
-                MessageBox.Show(ResourceStrings.StringTable.ncOQPPXCFC(1604), pds.pd_title);
+                MessageBox.Show(ResourceStrings.StringTable.ncOQPPXCFC(1604), productInfo.pd_title);
             }
         }
 
@@ -1862,21 +1850,21 @@ string _Subject) {
             }
 
             if (cbopsts.Text == ResourceStrings.StringTable.ncOQPPXCFC(10)) {
-                getcontrol = ResourceStrings.StringTable.ncOQPPXCFC(0);
+                exportFormat = ResourceStrings.StringTable.ncOQPPXCFC(0);
             } else if (cbopsts.Text == ResourceStrings.StringTable.ncOQPPXCFC(1760)) {
-                getcontrol = ResourceStrings.StringTable.ncOQPPXCFC(1512);
+                exportFormat = ResourceStrings.StringTable.ncOQPPXCFC(1512);
             } else if (cbopsts.Text == ResourceStrings.StringTable.ncOQPPXCFC(1788)) {
-                getcontrol = ResourceStrings.StringTable.ncOQPPXCFC(1128);
+                exportFormat = ResourceStrings.StringTable.ncOQPPXCFC(1128);
             } else if (cbopsts.Text == ResourceStrings.StringTable.ncOQPPXCFC(1814)) {
-                getcontrol = ResourceStrings.StringTable.ncOQPPXCFC(1490);
+                exportFormat = ResourceStrings.StringTable.ncOQPPXCFC(1490);
             } else if (cbopsts.Text == ResourceStrings.StringTable.ncOQPPXCFC(1840)) {
-                getcontrol = ResourceStrings.StringTable.ncOQPPXCFC(1444);
+                exportFormat = ResourceStrings.StringTable.ncOQPPXCFC(1444);
             } else if (cbopsts.Text == ResourceStrings.StringTable.ncOQPPXCFC(1868)) {
-                getcontrol = ResourceStrings.StringTable.ncOQPPXCFC(1138);
+                exportFormat = ResourceStrings.StringTable.ncOQPPXCFC(1138);
             } else if (cbopsts.Text == ResourceStrings.StringTable.ncOQPPXCFC(1896)) {
-                getcontrol = ResourceStrings.StringTable.ncOQPPXCFC(1434);
+                exportFormat = ResourceStrings.StringTable.ncOQPPXCFC(1434);
             } else {
-                getcontrol = ResourceStrings.StringTable.ncOQPPXCFC(0);
+                exportFormat = ResourceStrings.StringTable.ncOQPPXCFC(0);
             }
         }
 
