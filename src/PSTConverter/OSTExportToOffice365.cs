@@ -24,16 +24,16 @@ namespace PSTConverter
         private bool IsValidate;
 
         private Microsoft.Exchange.WebServices.Data.Mailbox _mailbox;
-        private Microsoft.Exchange.WebServices.Data.Folder module;
+        private Microsoft.Exchange.WebServices.Data.Folder targetFolder;
 
-        private PersonalStorage load;
+        private PersonalStorage sourceStore;
         /// <summary>
         /// A static shared service means every instance of this form uses the last one logged in.
         /// The static insert methods depend on it.
         /// </summary>
         private static ExchangeService service = new ExchangeService();
         private string name = "";
-        private IContainer cmp;
+        private IContainer components;
         Label _VALIDATIONLBL;
         Label label6;
         GroupBox grpConvert;
@@ -116,7 +116,7 @@ namespace PSTConverter
                 // The static service is cleared before login. If neither server branch matches, it
                 // stays null and IsValidate stays false.
                 service = null;
-                this.IsValidate = LoginE(_EMAIL, _PASSWORD, _serverName);
+                this.IsValidate = Login(_EMAIL, _PASSWORD, _serverName);
             }
             catch
             {
@@ -128,7 +128,7 @@ namespace PSTConverter
         /// FindFolders call on the root. Success of that call is the only test of the credentials.
         /// Errors are shown in a message box from the calling thread.
         /// </summary>
-        private bool LoginE(string email, string password, string serverName)
+        private bool Login(string email, string password, string serverName)
         {
             this.IsValidate = false;
             try
@@ -268,9 +268,9 @@ namespace PSTConverter
                         button2.Enabled = false;
                     }
                     // The store is opened once per export run and disposed in the finally below,
-                    // even when a folder loop throws. Any later use of load after that point sees
+                    // even when a folder loop throws. Any later use of sourceStore after that point sees
                     // a disposed object.
-                    this.load = PersonalStorage.FromFile(SourceOSTPath);
+                    this.sourceStore = PersonalStorage.FromFile(SourceOSTPath);
 
                     try
                     {
@@ -283,17 +283,17 @@ namespace PSTConverter
                                 // The folder is looked up again by EntryId in the newly opened
                                 // store. Folder objects from the list may belong to another
                                 // PersonalStorage instance.
-                                FolderInfo folderInfo = this.load.GetFolderById(item.folderInfo.EntryId);
+                                FolderInfo folderInfo = this.sourceStore.GetFolderById(item.folderInfo.EntryId);
                                 // The full path of the source folder becomes the target path.
-                                // Separators in it drive the folder walk in Build_folder.
+                                // Separators in it drive the folder walk in BuildFolder.
                                 folderName = folderInfo.RetrieveFullPath().ToString();
                                 folderName = folderName.Replace(StringTable.makeHash(13588), "");
                                 folderName = folderName.Replace(StringTable.makeHash(13588), "");
-                                // module is the shared target folder that MSGConvertor writes
+                                // targetFolder is the shared target folder that ExportItem writes
                                 // into. It must be set before the item loop, and if folder
                                 // creation fails and returns null, every item in that folder is
                                 // skipped.
-                                this.module = CreateFormFolder(folderName, folderInfo.ContainerClass);
+                                this.targetFolder = CreateFolder(folderName, folderInfo.ContainerClass);
                                 // Any failure while reading this folder's contents is swallowed.
                                 // Export then goes on with the next checked folder.
                                 try
@@ -332,7 +332,7 @@ namespace PSTConverter
 
                                         try
                                         {
-                                            MapiMessage message = this.load.ExtractMessage(mi);
+                                            MapiMessage message = this.sourceStore.ExtractMessage(mi);
 
                                             // Items whose lower-cased message class contains a
                                             // string-table value are skipped. They still count
@@ -340,7 +340,7 @@ namespace PSTConverter
                                             // increment sits outside the if.
                                             if (!message.MessageClass.ToLower().Contains(StringTable.makeHash(350)))
                                             {
-                                                MSGConvertor(message.MessageClass, message);
+                                                ExportItem(message.MessageClass, message);
                                             }
                                             // processed counts attempts that got past
                                             // ExtractMessage. An item whose extraction throws is
@@ -389,9 +389,9 @@ namespace PSTConverter
                     }
                     finally
                     {
-                        if (load != null)
+                        if (sourceStore != null)
                         {
-                            load.Dispose();
+                            sourceStore.Dispose();
                         }
                     }
 
@@ -425,29 +425,29 @@ namespace PSTConverter
             }
         }
 
-        private Microsoft.Exchange.WebServices.Data.Folder Build_folder(string val, string k)
+        private Microsoft.Exchange.WebServices.Data.Folder BuildFolder(string folderPath, string folderClass)
         {
             try
             {
                 // The path is split on the platform directory separator. Empty segments, such as
                 // those from a leading separator, are skipped in the loop below.
-                string[] rootFolderPath = val.Split(Path.DirectorySeparatorChar);
+                string[] rootFolderPath = folderPath.Split(Path.DirectorySeparatorChar);
                 // The source container class is mapped to the folder class used for any folder
                 // created here. Each pair of accepted inputs maps to one output, and anything
-                // unmatched falls to the default value. After this mapping k is never empty, so
+                // unmatched falls to the default value. After this mapping folderClass is never empty, so
                 // the fallback by path name below runs only if the default itself is empty.
-                if (k == StringTable.makeHash(206) || k == StringTable.makeHash(232))
-                    k = StringTable.makeHash(278);
-                else if (k == StringTable.makeHash(312) || k == StringTable.makeHash(332))
-                    k = StringTable.makeHash(370);
-                else if (k == StringTable.makeHash(398) || k == StringTable.makeHash(410))
-                    k = StringTable.makeHash(422);
-                else if (k == StringTable.makeHash(442) || k == StringTable.makeHash(456))
-                    k = StringTable.makeHash(492);
-                else if (k == StringTable.makeHash(524) || k == StringTable.makeHash(542))
-                    k = StringTable.makeHash(560);
+                if (folderClass == StringTable.makeHash(206) || folderClass == StringTable.makeHash(232))
+                    folderClass = StringTable.makeHash(278);
+                else if (folderClass == StringTable.makeHash(312) || folderClass == StringTable.makeHash(332))
+                    folderClass = StringTable.makeHash(370);
+                else if (folderClass == StringTable.makeHash(398) || folderClass == StringTable.makeHash(410))
+                    folderClass = StringTable.makeHash(422);
+                else if (folderClass == StringTable.makeHash(442) || folderClass == StringTable.makeHash(456))
+                    folderClass = StringTable.makeHash(492);
+                else if (folderClass == StringTable.makeHash(524) || folderClass == StringTable.makeHash(542))
+                    folderClass = StringTable.makeHash(560);
                 else
-                    k = StringTable.makeHash(626);
+                    folderClass = StringTable.makeHash(626);
                 // The walk always starts at the message folder root. Each path segment then
                 // descends one level, creating the folder when it is missing.
                 Microsoft.Exchange.WebServices.Data.Folder currentFolder = Microsoft.Exchange.WebServices.Data.Folder.Bind(service, WellKnownFolderName.MsgFolderRoot);
@@ -474,22 +474,22 @@ namespace PSTConverter
                             }
                             if (found == false)
                             {
-                                if (k == "")
+                                if (folderClass == "")
                                 {
                                     if (pathItem == StringTable.makeHash(136))
-                                        k = StringTable.makeHash(626);
+                                        folderClass = StringTable.makeHash(626);
                                     else if (pathItem == StringTable.makeHash(98))
-                                        k = StringTable.makeHash(560);
+                                        folderClass = StringTable.makeHash(560);
                                     else if (pathItem == StringTable.makeHash(78))
-                                        k = StringTable.makeHash(278);
+                                        folderClass = StringTable.makeHash(278);
                                     else if (pathItem == StringTable.makeHash(118))
-                                        k = StringTable.makeHash(370);
+                                        folderClass = StringTable.makeHash(370);
                                     else if (pathItem == StringTable.makeHash(442))
-                                        k = StringTable.makeHash(492);
+                                        folderClass = StringTable.makeHash(492);
                                     else if (pathItem == StringTable.makeHash(646))
-                                        k = StringTable.makeHash(422);
+                                        folderClass = StringTable.makeHash(422);
                                     else
-                                        k = StringTable.makeHash(626);
+                                        folderClass = StringTable.makeHash(626);
                                 }
 
 
@@ -498,7 +498,7 @@ namespace PSTConverter
                                 // as the leaf.
                                 Microsoft.Exchange.WebServices.Data.Folder folder = new Microsoft.Exchange.WebServices.Data.Folder(service);
                                 folder.DisplayName = pathItem;
-                                folder.FolderClass = k;
+                                folder.FolderClass = folderClass;
                                 // Save with a parent id creates the folder on the server.
                                 // currentFolder is then the new folder, so later segments nest
                                 // under it.
@@ -526,32 +526,32 @@ namespace PSTConverter
             }
         }
 
-        private Microsoft.Exchange.WebServices.Data.Folder CreateFormFolder(string strNfd, string k)
+        private Microsoft.Exchange.WebServices.Data.Folder CreateFolder(string folderPath, string folderClass)
         {
             Microsoft.Exchange.WebServices.Data.Folder folder = null;
             try
             {
-                folder = Build_folder(strNfd, k);
+                folder = BuildFolder(folderPath, folderClass);
                 return folder;
             }
             catch (Exception ev)
             {
                 MessageBox.Show(ev.Message);
-                // If building fails with an exception that escapes Build_folder, items go to the
-                // Inbox instead. Build_folder catches most errors itself and returns null rather
+                // If building fails with an exception that escapes BuildFolder, items go to the
+                // Inbox instead. BuildFolder catches most errors itself and returns null rather
                 // than throwing.
                 folder = Microsoft.Exchange.WebServices.Data.Folder.Bind(service, WellKnownFolderName.Inbox);
                 return folder;
             }
         }
 
-        private void MSGConvertor(string k, MapiMessage ifObj)
+        private void ExportItem(string messageClass, MapiMessage message)
         {
             try
             {
                 // Items are dropped silently when no target folder was resolved for the current
                 // source folder.
-                if (module != null)
+                if (targetFolder != null)
                 {
                     try
                     {
@@ -559,30 +559,30 @@ namespace PSTConverter
                         // The message class of the item, not of its folder, picks the insert
                         // routine. Each branch accepts two string-table values, and anything else
                         // is sent as mail.
-                        if (k == StringTable.makeHash(626) || k == StringTable.makeHash(13770))
+                        if (messageClass == StringTable.makeHash(626) || messageClass == StringTable.makeHash(13770))
                         {
-                            InsertEmailItems(module.Id, ifObj);
+                            InsertEmailItems(targetFolder.Id, message);
                         }
-                        else if (k == StringTable.makeHash(560) || k == StringTable.makeHash(13790))
+                        else if (messageClass == StringTable.makeHash(560) || messageClass == StringTable.makeHash(13790))
                         {
-                            InsertContactItems(module.Id, ifObj);
+                            InsertContactItems(targetFolder.Id, message);
                         }
-                        else if (k == StringTable.makeHash(278) || k == StringTable.makeHash(13816))
+                        else if (messageClass == StringTable.makeHash(278) || messageClass == StringTable.makeHash(13816))
                         {
-                            InsertAppointmentItems(module.Id, ifObj);
+                            InsertAppointmentItems(targetFolder.Id, message);
                         }
-                        else if (k == StringTable.makeHash(422) || k == StringTable.makeHash(13850))
+                        else if (messageClass == StringTable.makeHash(422) || messageClass == StringTable.makeHash(13850))
                         {
-                            InsertTaskItems(module.Id, ifObj);
+                            InsertTaskItems(targetFolder.Id, message);
                         }
-                        else if (k == StringTable.makeHash(492) || k == StringTable.makeHash(13870))
+                        else if (messageClass == StringTable.makeHash(492) || messageClass == StringTable.makeHash(13870))
                         {
-                            InsertNoteItems(module.Id, ifObj);
+                            InsertNoteItems(targetFolder.Id, message);
                         }
                         else
                         {
 
-                            InsertEmailItems(module.Id, ifObj);
+                            InsertEmailItems(targetFolder.Id, message);
                         }
                     }
                     catch (Exception)
@@ -1502,9 +1502,9 @@ namespace PSTConverter
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing && (cmp != null))
+            if (disposing && (components != null))
             {
-                cmp.Dispose();
+                components.Dispose();
             }
             base.Dispose(disposing);
         }
