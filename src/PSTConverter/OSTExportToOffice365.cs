@@ -528,11 +528,9 @@ namespace PSTConverter
 
         private Microsoft.Exchange.WebServices.Data.Folder CreateFolder(string folderPath, string folderClass)
         {
-            Microsoft.Exchange.WebServices.Data.Folder folder = null;
             try
             {
-                folder = BuildFolder(folderPath, folderClass);
-                return folder;
+                return BuildFolder(folderPath, folderClass);
             }
             catch (Exception ev)
             {
@@ -540,8 +538,7 @@ namespace PSTConverter
                 // If building fails with an exception that escapes BuildFolder, items go to the
                 // Inbox instead. BuildFolder catches most errors itself and returns null rather
                 // than throwing.
-                folder = Microsoft.Exchange.WebServices.Data.Folder.Bind(service, WellKnownFolderName.Inbox);
-                return folder;
+                return Microsoft.Exchange.WebServices.Data.Folder.Bind(service, WellKnownFolderName.Inbox);
             }
         }
 

@@ -250,8 +250,7 @@ namespace PSTConverter {
                 }
                 destinationFolder = SubFolder;
             } catch { }
-            String FullPath = destinationFolder.RetrieveFullPath();
-            return FullPath;
+            return destinationFolder.RetrieveFullPath();
         }
 
         /// <summary>
@@ -322,9 +321,7 @@ namespace PSTConverter {
             }
             // Returns the root folder's path, not the path of the folder just created. Callers
             // that need the target folder get it from SelectDestinationFolder.
-            String FullPath = projectPersonalStorageDestination.RootFolder.RetrieveFullPath();
-
-            return FullPath;
+            return projectPersonalStorageDestination.RootFolder.RetrieveFullPath();
         }
 
         #endregion
@@ -408,8 +405,7 @@ namespace PSTConverter {
                 if (bytes == null) {
                     return null;
                 } else {
-                    string s = Encoding.UTF8.GetString(bytes);
-                    return s;
+                    return Encoding.UTF8.GetString(bytes);
                 }
             } catch {
                 return "";
@@ -739,7 +735,7 @@ string _Subject) {
                             for (Int32 j = 0; j < fromList.Count; j++) {
                                 if (fromList[j] != null) {
                                     try {
-                                        MailboxAddress address = (MailboxAddress)fromList[j];
+                                        MailboxAddress address = fromList[j];
                                         if (address != null) {
                                             msg.SenderName = CleanAddress(address.DisplayName);
                                             msg.SenderEmailAddress = CleanAddress(address.EmailAddress);
@@ -760,7 +756,7 @@ string _Subject) {
                             for (Int32 j = 0; j < ccList.Count; j++) {
                                 if (ccList[j] != null) {
                                     try {
-                                        MailboxAddress address = (MailboxAddress)ccList[j];
+                                        MailboxAddress address = ccList[j];
                                         if (address != null) {
                                             msg.Recipients.Add(CleanAddress(address.EmailAddress), CleanAddress(address.DisplayName), MapiRecipientType.MAPI_CC);
                                         }
@@ -777,7 +773,7 @@ string _Subject) {
                             for (Int32 j = 0; j < bccList.Count; j++) {
                                 if (bccList[j] != null) {
                                     try {
-                                        MailboxAddress address = (MailboxAddress)bccList[j];
+                                        MailboxAddress address = bccList[j];
                                         if (address != null) {
                                             msg.Recipients.Add(CleanAddress(address.EmailAddress), CleanAddress(address.DisplayName), MapiRecipientType.MAPI_BCC);
                                         }
@@ -794,7 +790,7 @@ string _Subject) {
                             for (Int32 j = 0; j < toList.Count; j++) {
                                 if (toList[j] != null) {
                                     try {
-                                        MailboxAddress address = (MailboxAddress)toList[j];
+                                        MailboxAddress address = toList[j];
                                         if (address != null) {
                                             // To addresses are added without CleanAddress, unlike
                                             // the other recipient lists.
@@ -2005,7 +2001,7 @@ string _Subject) {
             this.cancel.TextImageRelation = TextImageRelation.ImageBeforeText;
             this.cancel.UseVisualStyleBackColor = true;
             this.cancel.Click += new EventHandler(this.canel_btn_Click);
-            this.save.Image = (Image)global::PSTConverter.Properties.Resources.export;
+            this.save.Image = global::PSTConverter.Properties.Resources.export;
             this.save.ImageAlign = ContentAlignment.MiddleLeft;
             this.save.Location = new Point(216, 443);
             this.save.Name = ResourceStrings.StringTable.ncOQPPXCFC(2486);
