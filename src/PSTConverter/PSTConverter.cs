@@ -85,10 +85,10 @@ namespace PSTConverter
             InitializeComponent();
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Ssl3 | SecurityProtocolType.Tls | SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
 
-            Run();
+            AddCertificateValidation();
         }
 
-        public void Run()
+        public void AddCertificateValidation()
         {
             System.Net.ServicePointManager.ServerCertificateValidationCallback += new System.Net.Security.RemoteCertificateValidationCallback(ValidateServerCertificate);
         }
@@ -252,7 +252,7 @@ namespace PSTConverter
 
        
 
-        private void  Run1()
+        private void  UpdateTitleInBackground()
         {
             BackgroundWorker titleWorker = new BackgroundWorker();
             titleWorker.DoWork += new DoWorkEventHandler(backgroundWorker2_DoWork);
@@ -1124,7 +1124,7 @@ namespace PSTConverter
             lstAttachment.LargeImageList = largeIconList;
             SetupImageGetters();
             frm = this;
-            Run1();
+            UpdateTitleInBackground();
             this.MaximizeBox = true;
         }
 

@@ -56,7 +56,7 @@ namespace PSTConverter {
 
         #region ::  property fields  ::
 
-        private TreeView TriViewFoldersListTree;
+        private TreeView foldersTree;
         private string rs;
         private string destinationStoreName;
         private string sourceOSTPath;
@@ -75,7 +75,7 @@ namespace PSTConverter {
 
         #region ::  properties  ::
 
-        public TreeView treeView { get { return TriViewFoldersListTree; } set { TriViewFoldersListTree = value; } }
+        public TreeView treeView { get { return foldersTree; } set { foldersTree = value; } }
 
         public string SoftwareAs { get { return rs; } set { rs = value; } }
 
